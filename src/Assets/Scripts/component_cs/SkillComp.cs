@@ -1,0 +1,36 @@
+using UnityEngine;
+
+
+public class SkillComp:Comp
+{
+
+	public SkillComp ()
+	{
+
+	}
+
+
+	public void UseSkill(int skillID, GameObject attacker=null, GameObject target=null){
+		SkillInfo skill = SkillInfoManager.GetIns ().GetSkill (skillID);
+		switch (skill.type) {
+		case 0:
+			BuffSkill (skill, attacker);
+			break;
+		case 1:
+			break;
+		case 2:
+			break;
+		}
+	}
+	//添加自身buff
+	void BuffSkill(SkillInfo skill,GameObject attacker){
+		attacker.GetComponent <TSprite >().effComp .AddEff (skill .effID );
+	}
+	void TargetSkill(int id){
+		
+	}
+
+	void NoTargetSkill(int id){
+		
+	}
+}

@@ -1,0 +1,99 @@
+using UnityEngine;
+using System.Collections;
+
+public class HttpNetwork : MonoBehaviour {
+	public delegate void OnGetRespone(string str);
+	public delegate void OnPostRespone(byte[] bytes);
+	
+	public static string payResultUrl="http://sdk.api.paygate.example/game/comm/order/callback/0?";
+	
+	private string url;
+	private byte[] bytes;
+	private Hashtable headers=new Hashtable();
+	
+	private OnGetRespone  GetCallBack;
+	private OnPostRespone  PostCallBack;
+	
+	private static HttpNetwork ins;
+	
+	void Awake () {
+		ins=this;
+	}
+	
+	void OnDestroy(){
+		ins=null;
+	}
+	
+	public static HttpNetwork GetIns(){ return ins;}
+	
+	public void HttpGet(string url,OnGetRespone funcRespone){
+		this.url=url;
+		this.GetCallBack=funcRespone;
+		StartCoroutine(Get());
+	}
+	
+	public void HttpPost(string url,byte[] bytes,Hashtable head,OnPostRespone funcRespone){
+		this.url=url;
+		this.bytes=bytes;
+		this.PostCallBack=funcRespone;
+		StartCoroutine(Post());
+	}
+		
+	public void SetPostHead(){
+		
+	}
+	
+	private IEnumerator Get(){
+		
+		WWW www=new WWW(url);
+		yield return www;
+		
+		while(true){
+			if (www==null){
+				Debug.LogError("HttpNetwork->Get() www_instance == null!");				
+				break;
+			}
+				
+			if(www.error!=null){
+				Debug.LogError(www.error);
+				break;
+			}
+			
+			if(www.isDone && www.progress==1 && !string.IsNullOrEmpty(www.text)){
+				string str_response=www.text;
+				GetCallBack(str_response);
+				break;
+			}
+			
+			Debug.LogError("HttpNetwork->Get() " + "Unknow error!");
+			break;
+		}
+    }
+	
+	private IEnumerator Post(){
+		
+		WWW www=new WWW(url,bytes,headers);
+		yield return www;
+		
+		while(true){
+			if (www==null){
+				Debug.LogError("HttpNetwork->Get() www_instance == null!");				
+				break;
+			}
+				
+			if(www.error!=null){
+				Debug.LogError(www.error);
+				break;
+			}
+			
+			if(www.isDone && www.progress==1 && !string.IsNullOrEmpty(www.text)){
+				byte[] data=www.bytes;
+				PostCallBack(data);
+				break;
+			}
+			
+			Debug.LogError("HttpNetwork->Get() " + "Unknow error!");
+			break;
+		}
+    }
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+using System;
+
+
+using System.IO;
+
+public class ResLoader  {
+	private string fileName="E:/t434/Assets/Res/f.unity3d";
+	private FileStream fs;
+	private byte[] bytes;
+	
+	private AssetBundleCreateRequest abcr;
+	public AssetBundle theAssetBundle;
+	private bool b;
+	
+	private ResManager.CallBack func;
+	
+	public ResLoader(string url,ResManager.CallBack callBack){
+		fileName=url;
+		func=callBack;
+	}
+	
+	public void StartLoad(){
+		ReadBundle();
+	}
+		
+	public void tUpdate(){
+		if(!b)return;
+		
+		if((abcr!=null)&&abcr.isDone){
+			Debug.Log(string.Format("[loader]----"));
+			b=false;
+			ReturnObject();
+			return;
+		}
+	}
+	
+	private void ReadBundle(){
+		try {
+		    this.fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);  
+		} catch (Exception e) {
+		    this.fs = null;
+		    Debug.LogError("!!!!!TPCFSReader.严重BUG!!! 文件读取失败" + fileName + " " + e.ToString());
+		}
+		if(this.fs != null) {
+		    bytes = new byte[(int)(this.fs.Length)];
+		    fs.BeginRead(bytes, 0, bytes.Length, new AsyncCallback(OnReadFileOK), fs);  
+		}
+	}
+	
+	private void OnReadFileOK(IAsyncResult ar){		
+		int readLength=fs.EndRead(ar);
+		if(readLength==bytes.Length){ 
+			if(bytes==null){
+				Debug.Log("bytes == null");
+			}
+			
+			if(bytes.Length==0){
+				Debug.Log("读取文件失败");
+			}							
+			
+			Debug.Log(string.Format("[loader]----readLength:{0}  bytes.len:{1}",readLength,bytes.Length));
+		}
+		else{
+			abcr=AssetBundle.CreateFromMemory(bytes);
+			
+			
+			if(abcr==null){
+					Debug.Log("abcr==null");
+			}
+			
+			if(abcr.isDone==false){
+				Debug.Log("abcr未完成");
+			}
+			
+			b=true;
+			return;
+		}
+		fs.BeginRead(bytes, 0, bytes.Length, new AsyncCallback(OnReadFileOK), fs);		
+	}
+	
+	private void ReturnObject(){
+		Debug.Log("Load Success!!!!!!");
+		
+		if(abcr.assetBundle!=null)
+			theAssetBundle=abcr.assetBundle;
+		
+		UnityEngine.Object ob=theAssetBundle.mainAsset;
+	
+		
+		func(ob);
+	}
+	
+	
+}

@@ -1,0 +1,7 @@
+public class BossInfo
+{
+    public BossInfo()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+public class BulletInfo
+{
+    public BulletInfo()
+    {
+    }
+
+}

@@ -1,0 +1,7 @@
+public class ItemInfo
+{
+    public ItemInfo()
+    {
+
+    }
+}
