@@ -272,7 +272,7 @@ public class UtilsShare : MonoBehaviour {
 		return PlayerPrefs.GetString(_name);
 	}
 	//calss 函数
-	public void playAudio(AudioClip _name, bool _loop)
+	public void playAudio(AudioClip _name, bool _loop = false)
 	{
 		if (_loop)
 		{

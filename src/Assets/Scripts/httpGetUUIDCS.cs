@@ -553,7 +553,7 @@ public class httpGetUUIDCS : MonoBehaviour {
                 httpNameValues http_cmac;
                 http_cmac.key_name = "cmac";
 
-                string cmac_temp = UtilsShare.GetUtils().braridor_mac_id;
+                string cmac_temp = UtilsShare.GetUtils().gaoda_mac_id;
                 cmac_temp = cmac_temp.Replace(":", "-");
                 http_cmac.value_string = cmac_temp;
                 temp_http_url.Add(http_cmac);
@@ -570,7 +570,7 @@ public class httpGetUUIDCS : MonoBehaviour {
             {
                 httpNameValues http_wmac; //wifi mac
                 http_wmac.key_name = "wmac";
-                http_wmac.value_string = UtilsShare.GetUtils().getStringSave("braridor_Cmac");
+                http_wmac.value_string = UtilsShare.GetUtils().getStringSave("gaoda_Cmac");
                 temp_http_url.Add(http_wmac);
             }
             {
@@ -959,7 +959,7 @@ public class httpGetUUIDCS : MonoBehaviour {
 				httpNameValues http_mac;
 				http_mac.key_name = "mac";
 
-				string cmac_temp = UtilsShare.GetUtils().braridor_mac_id;
+				string cmac_temp = UtilsShare.GetUtils().gaoda_mac_id;
 				cmac_temp = cmac_temp.Replace(":", "-");
 				http_mac.value_string = cmac_temp;
 

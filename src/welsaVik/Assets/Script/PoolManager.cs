@@ -74,7 +74,7 @@ public class PoolManager : MonoBehaviour {
 		{
 			obtainPoolGo = FreeGoList[i];
 
-            if (obtainPoolGo.go.name.Equals(name))
+            if (obtainPoolGo.name.Equals(name))
 			{
 				FreeGoList.RemoveAt(i);
                 obtainPoolGo.go.SetActive(true);

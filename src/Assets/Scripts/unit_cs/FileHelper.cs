@@ -1,0 +1,29 @@
+using System.IO;
+using System.Text;
+
+/// <summary>
+/// 读取本地文件；路径可为 ResManager.ReadPath 的 "jar:file://...!/assets/..." 形式；文件不存在时返回 null
+/// </summary>
+public class FileHelper {
+
+	static string LocalPath(string path){
+		if (path.StartsWith("jar:file://"))
+			path = path.Substring("jar:file://".Length).Replace("!/", "/");
+		return path;
+	}
+
+	public static byte[] ReadBytesFromFile(string path){
+		path = LocalPath(path);
+		if (!File.Exists(path))
+			return null;
+		return File.ReadAllBytes(path);
+	}
+
+	/// 读取文本，从第 offset 个字节起
+	public static string ReadBytesFromFile(string path, int offset){
+		byte[] bytes = ReadBytesFromFile(path);
+		if (bytes == null)
+			return null;
+		return Encoding.UTF8.GetString(bytes, offset, bytes.Length - offset);
+	}
+}

@@ -1,0 +1,4 @@
+public class StarsWidgetCS
+{
+	public const int MAX_STARS = 3;
+}
