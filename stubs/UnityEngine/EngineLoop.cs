@@ -96,6 +96,33 @@ namespace UnityEngine
             MoveIntoScene(prefabRoots);
         }
 
+        // Loads the scene <Application.dataPath>/Scenes/<name>.json (a layout file, stubs/LAYOUT.md) into the scene,
+        // as the player loads its first scene: all its objects are in before Awake and OnEnable run on the active
+        // ones (roots in file order, each depth first); Start comes before their first Update, in the next Step.
+        // What is already in the scene stays. Throws FileNotFoundException / InvalidDataException for a missing or
+        // wrong file (nothing of it is then in the scene). Returns the scene's roots.
+        public static GameObject[] LoadScene(string name)
+        {
+            string file = System.IO.Path.Combine(Application.dataPath, "Scenes", name + ".json");
+            if (!System.IO.File.Exists(file))
+                throw new System.IO.FileNotFoundException("no scene \"" + name + "\": " + file + " does not exist", file);
+            GameObject[] roots = Layout.BuildScene(file);
+            AddToScene(roots);
+            return roots;
+        }
+
+        // The scene's root objects (active or not), in creation order.
+        public static GameObject[] SceneRoots()
+        {
+            var list = new List<GameObject>();
+            foreach (GameObject go in objects)
+            {
+                if (go.transform.parentField == null && !go.isAsset && !go.destroyed)
+                    list.Add(go);
+            }
+            return list.ToArray();
+        }
+
         // Destroys every scene object at once (OnDisable/OnDestroy run) and forgets time, input, invokes,
         // coroutines, queued Android answers, the PlayerPrefs cache, the billing answer and the quit request.
         // Prefabs (made with NewPrefab) and Resources.loader stay.

@@ -217,7 +217,7 @@ namespace UnityEngine
                     return mapped;
                 return value;
             }
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type.Assembly == typeof(Object).Assembly)
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || (type.Assembly == typeof(Object).Assembly && !type.IsArray))
                 return value;
             if (type.IsArray)
             {
@@ -250,8 +250,9 @@ namespace UnityEngine
 
         static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
 
-        // Public or [SerializeField] instance fields, not readonly, not [NonSerialized], of a serializable type.
-        static List<FieldInfo> SerializedFields(Type type)
+        // Public or [SerializeField] instance fields, not readonly, not [NonSerialized], of a serializable type
+        // (most derived first); also what a layout file may set (Layout).
+        internal static List<FieldInfo> SerializedFields(Type type)
         {
             lock (fieldCache)
             {
@@ -288,10 +289,11 @@ namespace UnityEngine
                 return true;
             if (typeof(Object).IsAssignableFrom(t))
                 return true;
+            // (arrays first: an array of an engine type, e.g. GameObject[], belongs to the engine's assembly too)
+            if (t.IsArray)
+                return allowCollection && t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType(), false);
             if (t.Assembly == typeof(Object).Assembly)
                 return t.IsValueType; // Vector3, Quaternion, Color...
-            if (allowCollection && t.IsArray && t.GetArrayRank() == 1)
-                return IsSerializableType(t.GetElementType(), false);
             if (allowCollection && IsList(t))
                 return IsSerializableType(t.GetGenericArguments()[0], false);
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface || t.IsGenericType)

@@ -12,13 +12,45 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        // Set by the host: turns a Resources path (e.g. "Prefabs/hero/hero") into the asset, or null.
-        // Prefabs it returns should be built outside the scene (EngineLoop.NewPrefab).
+        // May be set by a host or test: turns a Resources path (e.g. "Prefabs/hero/hero") into the asset, or null.
+        // Prefabs it returns should be built outside the scene (EngineLoop.NewPrefab). When null (the default),
+        // Load reads the layout file <Application.dataPath>/Resources/<path>.json.
         public static Func<string, Object> loader;
+
+        // path -> the prefab built from its layout file (built once; it stays, like a loaded asset)
+        static readonly Dictionary<string, Object> layoutCache = new Dictionary<string, Object>();
+        static readonly HashSet<string> building = new HashSet<string>();
 
         public static Object Load(string path)
         {
-            return loader == null ? null : loader(path);
+            return loader != null ? loader(path) : LoadLayout(path);
+        }
+
+        // The prefab of the layout file Resources/<path>.json beside the program, built once outside the scene
+        // (an asset: nothing runs on it; Instantiate puts copies into the scene); null when there is no such file.
+        // A file that exists but is wrong throws (InvalidDataException naming the file and the place).
+        static Object LoadLayout(string path)
+        {
+            if (string.IsNullOrEmpty(path))
+                return null;
+            Object cached;
+            if (layoutCache.TryGetValue(path, out cached) && cached != null)
+                return cached;
+            string file = Path.Combine(Application.dataPath, "Resources", path + ".json");
+            if (!File.Exists(file))
+                return null;
+            if (!building.Add(path))
+                throw new InvalidDataException(file + ": the prefab refers to itself through \"res:" + path + "\"");
+            try
+            {
+                GameObject prefab = Layout.BuildPrefab(file);
+                layoutCache[path] = prefab;
+                return prefab;
+            }
+            finally
+            {
+                building.Remove(path);
+            }
         }
 
         public static T Load<T>(string path) where T : Object
