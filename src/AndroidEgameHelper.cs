@@ -48,7 +48,7 @@ public class AndroidEgameHelper {
 	}
 	
 	private string GetUrl(string fee,string trade_no,string type,string result_status,string orderno){
-		string s="fee="+fee+"&orderno="+orderno+"&result_status="+trade_no+"&trade_no="+trade_no+"&type="+type;
+		string s="fee="+fee+"&orderno="+orderno+"&result_status="+result_status+"&trade_no="+trade_no+"&type="+type;
 		return s;
 	}
 	

@@ -36,8 +36,11 @@ public class ResManager : MonoBehaviour {
 	
 	public void GetRes(string url,CallBack callback){
 		
+		loader=new ResLoader(url,callback);
+		loader.StartLoad();
 	}
 	
 	public void GetRes(int type, int id, CallBack callback){
+		callback(Resources.Load(ResInfoManager.GetUrlByID(id)));
 	}
 }

@@ -18,7 +18,7 @@ using System.IO;
 using System.Text;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
     // Frames run after a key's release (the release frame included), after typed text and after a sent message,
     // so that what the input started has settled: the released key is read on KeyUp, and a widget it activated
@@ -80,7 +80,7 @@ static class Program
     }
 
     // Runs one command; returns an error message (nothing ran) or null.
-    static string Run(string line)
+    public static string Run(string line)
     {
         int space = line.IndexOf(' ');
         string name = (space < 0 ? line : line.Substring(0, space)).ToLowerInvariant();
@@ -193,16 +193,23 @@ static class Program
 
     static void PrintScreen()
     {
+        Console.Write(Screen());
+    }
+
+    // The screen's lines, as printed after each command.
+    public static string Screen()
+    {
         var sb = new StringBuilder();
         foreach (GameObject root in EngineLoop.SceneRoots())
             Print(root.transform, sb);
-        Console.Write(sb.ToString());
+        return sb.ToString();
     }
 
     static void Print(Transform t, StringBuilder sb)
     {
         GameObject go = t.gameObject;
-        if (!go.activeInHierarchy)
+        // an inactive object, or one scaled to nothing (NGUI hides a widget so), is not seen
+        if (!go.activeInHierarchy || t.localScale.x == 0f || t.localScale.y == 0f)
             return;
         foreach (UIWidget w in go.GetComponents<UIWidget>())
         {

@@ -39,6 +39,7 @@ namespace UnityEngine
         public static void Step()
         {
             frameCount++;
+            WWW.WaitPending();
             Input.BeginFrame();
             DeliverAndroidMessages();
             RunStarts();

@@ -142,6 +142,9 @@ namespace UnityEngine
     public sealed class WWW
     {
         static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
+        // Requests in flight; the frame loop waits for them at the start of the next frame, so the network
+        // answers within one frame of game time and a run is repeatable.
+        static readonly List<Task> pending = new List<Task>();
 
         readonly string m_Url;
         volatile bool m_IsDone;
@@ -259,7 +262,7 @@ namespace UnityEngine
                 }
             }
             HttpClient client = Client(proxy);
-            Task.Run(async () =>
+            Task task = Task.Run(async () =>
             {
                 try
                 {
@@ -275,6 +278,19 @@ namespace UnityEngine
                     Finish(null, e.Message);
                 }
             });
+            lock (pending)
+                pending.Add(task);
+        }
+
+        internal static void WaitPending()
+        {
+            Task[] tasks;
+            lock (pending)
+            {
+                tasks = pending.ToArray();
+                pending.Clear();
+            }
+            Task.WaitAll(tasks, TimeSpan.FromSeconds(35));
         }
 
         static HttpClient Client(string proxy)

@@ -27,6 +27,7 @@ public class GameManager : MonoBehaviour {
     void Update()
     {
         gameState.tUpdate();
+        ResManager.GetIns().tUpdate();
     }
     #endregion
 

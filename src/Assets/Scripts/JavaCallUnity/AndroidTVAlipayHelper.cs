@@ -121,7 +121,7 @@ public class AndroidTVAlipayHelper{
 	
 	private string GetUrl(string fee,string trade_no,string type,string result_status,string orderno){
 		string Url = "fee="+fee
-			+"&orderno="+orderno+"&result_status="+trade_no+"&trade_no="+trade_no
+			+"&orderno="+orderno+"&result_status="+result_status+"&trade_no="+trade_no
 				+"&type="+type;
 		return Url;
 	}

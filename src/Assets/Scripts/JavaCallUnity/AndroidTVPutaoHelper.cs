@@ -22,7 +22,7 @@ public class AndroidTVPutaoHelper{
 	}
 	
 	private string GetUrl(string fee,string trade_no,string type,string result_status,string orderno){
-		string Url = "fee="+fee+"&orderno="+orderno+"&result_status="+trade_no+"&trade_no="+trade_no+"&type="+type;
+		string Url = "fee="+fee+"&orderno="+orderno+"&result_status="+result_status+"&trade_no="+trade_no+"&type="+type;
 		
 		return Url;
 	}
