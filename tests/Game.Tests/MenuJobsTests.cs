@@ -93,4 +93,99 @@ public class MenuJobsTests : SceneTest
         screen = Play("enter", "up", "enter", "type ABC123");
         Assert.Contains("ABC123", screen);
     }
+
+    [Fact]
+    public void Job6_RoleSelectBrowsesHeroesOffersTheLockedOneAndLeadsToUpgradeMapAndMenu()
+    {
+        StartGame();
+        string screen = Play("enter");
+        Assert.Equal(GameState.GS_ROLE_SELECT, GameState.GetIns().GetCurState());
+        Assert.Contains("游游\nLV 1", screen);
+        screen = Play("right");
+        Assert.Contains("呆呆妹", screen);
+        Assert.Contains("寻宝达人", screen);
+        screen = Play("enter");
+        Assert.Contains("还没有呆呆妹\\n是否购买", screen);
+        Play("enter");
+        Assert.Contains("[toast] error", console.ToString());
+        Assert.Contains("还没有呆呆妹", Program.Screen());
+        Play("left", "enter", "left", "menu");
+        Assert.Equal(GameState.GS_ATTRIBUTEUPGRADE, GameState.GetIns().GetCurState());
+        Play("esc", "enter");
+        Assert.Equal(GameState.GS_GAME_MAPS, GameState.GetIns().GetCurState());
+        Play("esc", "esc");
+        Assert.Equal(GameState.GS_GAME_MENU, GameState.GetIns().GetCurState());
+    }
+
+    [Fact]
+    public void Job7_AttributePageShowsTheHeroAndTheFiveAttributesFromTheTables()
+    {
+        PlayerPrefs.SetInt("attributeUpgradeID2", 3);
+        PlayerPrefs.SetInt("heroAttribute_0_level", 2);
+        StartGame();
+        string screen = Play("enter", "menu");
+        Assert.Contains("游游\nLV 2\n4\n12\nLV 1\n3\nLV 1\n3\nLV 3\n7\nLV 1\n5\nLV 1\n1\n", screen);
+        Play("esc");
+        Assert.Equal(GameState.GS_ROLE_SELECT, GameState.GetIns().GetCurState());
+    }
+
+    [Fact]
+    public void Job8_LevelMapLocksByStarsAndEnteringALevelSpendsPower()
+    {
+        StartGame();
+        string screen = Play("enter", "enter", "wait 2");
+        Assert.Equal(GameState.GS_GAME_MAPS, GameState.GetIns().GetCurState());
+        for (int i = 1; i <= 5; i++)
+            Assert.Contains("第" + i + "关", screen);
+        screen = Play("right", "enter");
+        Assert.Contains("需要通过第1关", screen);
+        screen = Play("enter", "left", "enter");
+        Assert.Contains("进度读取", screen);
+        Assert.Equal(GameState.GS_SCENE_LOADING, GameState.GetIns().GetCurState());
+        Assert.Equal(28, PlayerPrefs.GetInt("my_power_cout"));
+    }
+
+    [Fact]
+    public void Job8_StarsSavedForALevelUnlockTheNext()
+    {
+        PlayerPrefs.SetInt("checkPoint_id", 1);
+        PlayerPrefs.SetInt("map_stars_0", 2);
+        PlayerPrefs.SetInt("new_check_id", 1);
+        StartGame();
+        string screen = Play("enter", "enter", "wait 2");
+        Assert.Contains("\n2\n海底世界", screen);
+        Assert.Contains("mapStar\nmapStar", screen);
+        screen = Play("enter");
+        Assert.DoesNotContain("需要", screen);
+        Assert.Contains("进度读取", screen);
+    }
+
+    [Fact]
+    public void Job8_NotEnoughPowerAsksForItAndOpensTheShop()
+    {
+        PlayerPrefs.SetInt("my_power_max", 30);
+        PlayerPrefs.SetInt("power_time_m", 170);
+        StartGame();
+        Utils.my_power_cout = 1;
+        string screen = Play("enter", "enter", "wait 2", "enter");
+        Assert.Contains("需要2体力", screen);
+        Play("enter");
+        Assert.Equal(GameState.GS_SHOP_MENU, GameState.GetIns().GetCurState());
+        Assert.Equal(1, Utils.my_power_cout);
+    }
+
+    [Fact]
+    public void Job12_PowerRegeneratesWithGameTimeIsSavedAndCapped()
+    {
+        PlayerPrefs.SetInt("my_power_max", 30);
+        PlayerPrefs.SetInt("my_power_cout", 28);
+        PlayerPrefs.SetInt("power_time_m", 5);
+        StartGame();
+        Play("wait 7");
+        Assert.Equal(29, Utils.my_power_cout);
+        Assert.Equal(29, PlayerPrefs.GetInt("my_power_cout"));
+        Play("wait 181", "wait 200");
+        Assert.Equal(30, Utils.my_power_cout);
+        Assert.Equal(30, PlayerPrefs.GetInt("my_power_cout"));
+    }
 }
