@@ -54,9 +54,10 @@ namespace UnityEngine
             }
         }
 
-        // Asks the host to end the game (EngineLoop.QuitRequested).
+        // Asks the host to end the game (EngineLoop.QuitRequested), once the requests already sent are answered.
         public static void Quit()
         {
+            WWW.WaitPending();
             EngineLoop.QuitRequested = true;
         }
     }

@@ -51,11 +51,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
         StartOnline();
         Play("esc", "right", "enter");
         Assert.True(EngineLoop.QuitRequested);
-        // sent in the frame that quits, so no later frame waits for it: it is still on its way
-        JsonObject[] sent = null;
-        for (int i = 0; i < 100 && (sent = server.Requests("analytics")).Length < 2; i++)
-            System.Threading.Thread.Sleep(50);
-        Assert.Equal("quitTime", Arg(sent.Last(), "action"));
+        Assert.Equal("quitTime", Arg(server.Requests("analytics").Last(), "action"));
     }
 
     [Fact]
