@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the Java bridge (AndroidJavaClass, AndroidJavaObject) and, behind it, the game's
-// Android activity: SdkDebug shows a toast, SdkMac answers this machine's MAC, SdkPay is billing and answers
-// unpaid unless a test says otherwise. Answers come back like UnitySendMessage: in a later frame.
+// Android activity: SdkDebug shows a toast, SdkMac answers this machine's MAC, SdkPay is billing (its dialog
+// prints "[pay] " and the ids paid for) and answers unpaid unless a test says otherwise.
+// Answers come back like UnitySendMessage: in a later frame.
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -48,6 +49,8 @@ namespace UnityEngine
                     EngineLoop.UnitySendMessage("AndroidHelper", "SetSdkReturnMac", MacAddress());
                     break;
                 case "SdkPay":
+                    // the billing dialog shows what is paid for
+                    Console.WriteLine("[pay] " + string.Join(" ", args.Select(a => Convert.ToString(a))));
                     EngineLoop.UnitySendMessage("AndroidHelper", "SetSdkReturnState", PayAnswer);
                     break;
                 default:

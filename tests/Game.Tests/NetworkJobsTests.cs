@@ -104,14 +104,14 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
 
     // Each channel helper: Init, Pay(item 1: 5 yuan, 6000 gold), then the Java side's answers.
     [Theory]
-    [InlineData(typeof(AndroidLetvHelper), "tvletv")]
-    [InlineData(typeof(AndroidEgameHelper), "tvegame")]
-    [InlineData(typeof(AndroidMobileHelper), "tvmobile")]
-    [InlineData(typeof(AndroidTVAlipayHelper), "tvalipay")]
-    [InlineData(typeof(AndroidTVPutaoHelper), "tvputao")]
-    [InlineData(typeof(AndroidTVShafaHelper), "tvshafa")]
-    [InlineData(typeof(AndroidUnipayHelper), "tvunipay")]
-    public void Job14_AChannelPaymentGrantsItsGoodsAndSendsTheSignedCallback(Type helperType, string channel)
+    [InlineData(typeof(AndroidLetvHelper), "tvletv", "1 5")]
+    [InlineData(typeof(AndroidEgameHelper), "tvegame", "91125 5")]
+    [InlineData(typeof(AndroidMobileHelper), "tvmobile", "002 002")]
+    [InlineData(typeof(AndroidTVAlipayHelper), "tvalipay", "一摊金币 500")]
+    [InlineData(typeof(AndroidTVPutaoHelper), "tvputao", "ccbddv002 5")]
+    [InlineData(typeof(AndroidTVShafaHelper), "tvshafa", "1 5")]
+    [InlineData(typeof(AndroidUnipayHelper), "tvunipay", "11795138302 500")]
+    public void Job14_AChannelPaymentGrantsItsGoodsAndSendsTheSignedCallback(Type helperType, string channel, string sdkIds)
     {
         StartOnline();
         object helper = helperType.GetMethod("GetIns").Invoke(null, null);
@@ -120,6 +120,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
         // AndroidTVShafaHelper.Pay takes (money, itemID), the others (itemID, money)
         call("Pay", helperType == typeof(AndroidTVShafaHelper) ? new object[] { 5, 1 } : new object[] { 1, 5 });
         Frames(2);
+        Assert.Contains("[pay] " + sdkIds + "\n", console.ToString());
 
         call("SetSdkReturnState", new object[] { "faile" });
         Assert.Contains("[toast] failed", console.ToString());
