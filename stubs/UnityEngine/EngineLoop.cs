@@ -130,13 +130,10 @@ namespace UnityEngine
         public static void Reset()
         {
             // (an OnDestroy that makes new objects gets those destroyed too)
-            for (int round = 0; round < 10 && SceneObjects().Count > 0; round++)
+            for (int round = 0; round < 10 && SceneRoots().Length > 0; round++)
             {
-                foreach (GameObject go in SceneObjects())
-                {
-                    if (go.transform.parentField == null)
-                        DestroyNow(go);
-                }
+                foreach (GameObject go in SceneRoots())
+                    DestroyNow(go);
             }
             pendingStart.Clear();
             coroutines.Clear();
@@ -167,11 +164,8 @@ namespace UnityEngine
         internal static List<GameObject> SceneObjects()
         {
             var list = new List<GameObject>();
-            foreach (GameObject go in objects)
-            {
-                if (go.transform.parentField == null && !go.isAsset && !go.destroyed)
-                    AddTree(go, list);
-            }
+            foreach (GameObject go in SceneRoots())
+                AddTree(go, list);
             return list;
         }
 

@@ -6,12 +6,13 @@ using System.Collections.Generic;
 /// </summary>
 public class FSM : MonoEventDispather {
 	TSprite owner;
+	MoveComp moveComp;
 	Dictionary<string, FSMState> stateDic = new Dictionary<string, FSMState>();
 	FSMState curState;
 
 	public void Init(TSprite owner){
 		this.owner = owner;
-		MoveComp moveComp = owner.GetComponent<MoveComp>();
+		moveComp = owner.GetComponent<MoveComp>();
 		if(null != moveComp)
 			moveComp.eventListener += OnCompEvent;
 	}
@@ -23,6 +24,7 @@ public class FSM : MonoEventDispather {
 
 	public void AddState(FSMState state){
 		state.owner = owner;
+		state.moveComp = moveComp;
 		stateDic[state.ID] = state;
 	}
 
@@ -53,9 +55,7 @@ public class FSMState {
 		ID = id;
 	}
 
-	public MoveComp moveComp {
-		get { return owner.GetComponent<MoveComp>(); }
-	}
+	public MoveComp moveComp;
 
 	/// 加速时播放加速动画，不切换
 	public void PlayAni(string aniID){
