@@ -161,6 +161,19 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
+    public void Job8_AllLevelsWonOpensTheMapWithNothingLocked()
+    {
+        PlayerPrefs.SetInt("checkPoint_id", 5);
+        PlayerPrefs.SetInt("new_check_id", 5);
+        for (int i = 0; i < 5; i++)
+            PlayerPrefs.SetInt("map_stars_" + i, 3);
+        StartGame();
+        string screen = Play("enter", "enter", "wait 2");
+        Assert.Contains("\n15\n海底世界", screen);
+        Assert.DoesNotContain("mapLock", screen);
+    }
+
+    [Fact]
     public void Job8_NotEnoughPowerAsksForItAndOpensTheShop()
     {
         PlayerPrefs.SetInt("my_power_max", 30);

@@ -182,7 +182,7 @@ public class mapuiWidgetCs : MonoBehaviour  {
                     stars_Number += stars_n;  
             }  
 
-            if (checkPoint_id >= new_check_id)
+            if (checkPoint_id >= new_check_id && checkPoint_id < UtilsShare.GetUtils().passCheckPowerString.Length)
             {
                 //下一关限制已经达到  
                 string limit_sub = UtilsShare.GetUtils().passCheckPowerString[checkPoint_id];
