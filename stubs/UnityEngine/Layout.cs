@@ -299,6 +299,18 @@ namespace UnityEngine
                 if (type == typeof(Transform))
                     throw Error(at, "Transform is implicit; do not list it");
                 Component component = go.AddComponentInternal(type, false);
+                // as Unity reads a script from its file: a serialized string left out is "", an array or List<T> empty
+                foreach (FieldInfo f in Cloner.SerializedFields(type))
+                {
+                    if (f.GetValue(component) != null)
+                        continue;
+                    if (f.FieldType == typeof(string))
+                        f.SetValue(component, "");
+                    else if (f.FieldType.IsArray)
+                        f.SetValue(component, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                        f.SetValue(component, Activator.CreateInstance(f.FieldType));
+                }
 
                 if (c.TryGetProperty("enabled", out v))
                 {

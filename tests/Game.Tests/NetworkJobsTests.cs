@@ -46,6 +46,20 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void Job1_ASecondStartOnTheSavedInstallSendsStartTimeWithTheSavedUuid()
+    {
+        StartOnline();
+        EngineLoop.Reset();
+        SkillInfoManager.GetIns().CleanSkillDic();
+        StartOnline();
+        string id = (string)Assert.Single(server.Requests("uuid"))["answer"];
+        JsonObject[] starts = server.Requests("analytics");
+        Assert.Equal(2, starts.Length);
+        Assert.Equal("startTime", Arg(starts[1], "action"));
+        Assert.Contains(Arg(starts[1], "uuid"), id);
+    }
+
+    [Fact]
     public void Job2_QuitPromptsRightButtonSendsQuitTimeAndQuits()
     {
         StartOnline();
