@@ -124,9 +124,27 @@ public class MenuJobsTests : SceneTest
         PlayerPrefs.SetInt("heroAttribute_0_level", 2);
         StartGame();
         string screen = Play("enter", "menu");
-        Assert.Contains("游游\nLV 2\n4\n12\nLV 1\n3\nLV 1\n3\nLV 3\n7\nLV 1\n5\nLV 1\n1\n", screen);
+        Assert.Contains("游游\nLV 2\nattributeLight\n4\n12\nLV 1\n3\nLV 1\n3\nLV 3\n7\nLV 1\n5\nLV 1\n1\n", screen);
         Play("esc");
         Assert.Equal(GameState.GS_ROLE_SELECT, GameState.GetIns().GetCurState());
+    }
+
+    [Fact]
+    public void Job7_EnterUpgradesTheHighlightedRowForItsGoldAndTooLittleGoldLeadsToTheShop()
+    {
+        PlayerPrefs.SetInt("CoinNum", 1000);
+        StartGame();
+        string screen = Play("enter", "menu", "enter", "down", "down", "down", "enter");
+        Assert.Contains("200\ntopPowerBackground", screen);
+        Assert.Contains("LV 2\n4\n12\nLV 2\n4\nattributeLight", screen);
+        Assert.Equal(new[] { 200, 2, 2 }, new[] { "CoinNum", "heroAttribute_0_level", "attributeUpgradeID0" }.Select(PlayerPrefs.GetInt));
+        screen = Play("up", "enter");
+        Assert.Contains("金币不足", screen);
+        Play("enter");
+        Assert.Equal(GameState.GS_SHOP_MENU, GameState.GetIns().GetCurState());
+        Assert.Contains("shopGoldTab", Program.Screen());
+        Assert.Equal(200, GameCounter.GetIns().CoinNum);
+        Assert.Equal(1, PlayerPrefs.GetInt("heroAttribute_0_ap"));
     }
 
     [Fact]
