@@ -308,7 +308,7 @@ namespace UnityEngine
                         f.SetValue(component, "");
                     else if (f.FieldType.IsArray)
                         f.SetValue(component, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    else if (Cloner.IsList(f.FieldType))
                         f.SetValue(component, Activator.CreateInstance(f.FieldType));
                 }
 
@@ -426,7 +426,7 @@ namespace UnityEngine
                     }
                     return array;
                 }
-                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                if (Cloner.IsList(type))
                 {
                     Type elem = type.GetGenericArguments()[0];
                     Expect(v, JsonValueKind.Array, type, at);

@@ -278,7 +278,7 @@ namespace UnityEngine
             }
         }
 
-        static bool IsList(Type t)
+        internal static bool IsList(Type t)
         {
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         }
