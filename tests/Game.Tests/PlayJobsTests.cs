@@ -87,6 +87,7 @@ public class PlayJobsTests : SceneTest
         Assert.InRange(stars, 1, 3);
         int coins = GameCounter.GetIns().CoinNum;
         Assert.True(coins > 0);
+        Assert.Equal(coins, PlayerPrefs.GetInt("CoinNum"));
 
         Play("enter", "wait 8");
         Assert.Equal(GameState.GS_GETREADY, GameState.GetIns().GetCurState());
@@ -94,6 +95,7 @@ public class PlayJobsTests : SceneTest
         Play("enter", "wait 3", "wait 34", "wait 6");
         Assert.Equal(GameState.GS_SUCCESS, GameState.GetIns().GetCurState());
         Assert.True(GameCounter.GetIns().CoinNum > coins);
+        Assert.Equal(GameCounter.GetIns().CoinNum, PlayerPrefs.GetInt("CoinNum"));
 
         Play("left", "enter", "wait 4");
         Assert.Equal(GameState.GS_GAME_MENU, GameState.GetIns().GetCurState());

@@ -291,6 +291,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 		playNext_id = 0;
 		Invoke("onNextClick",1.0f);
 		GameCounter.GetIns().CoinNum += GameCounter.GetIns().CurCoinNum;
+		UtilsShare.GetUtils().setIntSave("CoinNum", GameCounter.GetIns().CoinNum);
 		string _key = "map_stars_" + UtilsShare.GetUtils().pass_map_id;
 		if(winMissionNum > UtilsShare.GetUtils().getIntSave(_key))
 		{
