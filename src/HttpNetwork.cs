@@ -29,21 +29,21 @@ public class HttpNetwork : MonoBehaviour {
 	public void HttpGet(string url,OnGetRespone funcRespone){
 		this.url=url;
 		this.GetCallBack=funcRespone;
-		StartCoroutine(Get());
+		StartCoroutine(Get(url,funcRespone));
 	}
 	
 	public void HttpPost(string url,byte[] bytes,Hashtable head,OnPostRespone funcRespone){
 		this.url=url;
 		this.bytes=bytes;
 		this.PostCallBack=funcRespone;
-		StartCoroutine(Post());
+		StartCoroutine(Post(url,bytes,head??headers,funcRespone));
 	}
 		
 	public void SetPostHead(){
 		
 	}
 	
-	private IEnumerator Get(){
+	private IEnumerator Get(string url,OnGetRespone GetCallBack){
 		
 		WWW www=new WWW(url);
 		yield return www;
@@ -56,6 +56,7 @@ public class HttpNetwork : MonoBehaviour {
 				
 			if(www.error!=null){
 				Debug.LogError(www.error);
+				GetCallBack(null);
 				break;
 			}
 			
@@ -66,11 +67,12 @@ public class HttpNetwork : MonoBehaviour {
 			}
 			
 			Debug.LogError("HttpNetwork->Get() " + "Unknow error!");
+			GetCallBack(null);
 			break;
 		}
     }
 	
-	private IEnumerator Post(){
+	private IEnumerator Post(string url,byte[] bytes,Hashtable headers,OnPostRespone PostCallBack){
 		
 		WWW www=new WWW(url,bytes,headers);
 		yield return www;
@@ -83,6 +85,7 @@ public class HttpNetwork : MonoBehaviour {
 				
 			if(www.error!=null){
 				Debug.LogError(www.error);
+				PostCallBack(null);
 				break;
 			}
 			
@@ -93,6 +96,7 @@ public class HttpNetwork : MonoBehaviour {
 			}
 			
 			Debug.LogError("HttpNetwork->Get() " + "Unknow error!");
+			PostCallBack(null);
 			break;
 		}
     }

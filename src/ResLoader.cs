@@ -11,7 +11,8 @@ public class ResLoader  {
 	
 	private AssetBundleCreateRequest abcr;
 	public AssetBundle theAssetBundle;
-	private bool b;
+	private volatile bool b;//读完文件后置位，由主线程 tUpdate 创建 bundle
+	private int readTotal;
 	
 	private ResManager.CallBack func;
 	
@@ -27,6 +28,17 @@ public class ResLoader  {
 	public void tUpdate(){
 		if(!b)return;
 		
+		if(abcr==null){
+			abcr=AssetBundle.CreateFromMemory(bytes);
+			
+			if(abcr==null){
+					Debug.Log("abcr==null");
+			}
+			else if(abcr.isDone==false){
+				Debug.Log("abcr未完成");
+			}
+		}
+		
 		if((abcr!=null)&&abcr.isDone){
 			Debug.Log(string.Format("[loader]----"));
 			b=false;
@@ -41,6 +53,7 @@ public class ResLoader  {
 		} catch (Exception e) {
 		    this.fs = null;
 		    Debug.LogError("!!!!!TPCFSReader.严重BUG!!! 文件读取失败" + fileName + " " + e.ToString());
+		    func(null);
 		}
 		if(this.fs != null) {
 		    bytes = new byte[(int)(this.fs.Length)];
@@ -50,7 +63,9 @@ public class ResLoader  {
 	
 	private void OnReadFileOK(IAsyncResult ar){		
 		int readLength=fs.EndRead(ar);
-		if(readLength==bytes.Length){ 
+		readTotal+=readLength;
+		if(readTotal==bytes.Length||readLength==0){ 
+			fs.Close();
 			if(bytes==null){
 				Debug.Log("bytes == null");
 			}
@@ -59,24 +74,12 @@ public class ResLoader  {
 				Debug.Log("读取文件失败");
 			}							
 			
-			Debug.Log(string.Format("[loader]----readLength:{0}  bytes.len:{1}",readLength,bytes.Length));
-		}
-		else{
-			abcr=AssetBundle.CreateFromMemory(bytes);
-			
-			
-			if(abcr==null){
-					Debug.Log("abcr==null");
-			}
-			
-			if(abcr.isDone==false){
-				Debug.Log("abcr未完成");
-			}
+			Debug.Log(string.Format("[loader]----readLength:{0}  bytes.len:{1}",readTotal,bytes.Length));
 			
 			b=true;
 			return;
 		}
-		fs.BeginRead(bytes, 0, bytes.Length, new AsyncCallback(OnReadFileOK), fs);		
+		fs.BeginRead(bytes, readTotal, bytes.Length-readTotal, new AsyncCallback(OnReadFileOK), fs);		
 	}
 	
 	private void ReturnObject(){
@@ -85,7 +88,7 @@ public class ResLoader  {
 		if(abcr.assetBundle!=null)
 			theAssetBundle=abcr.assetBundle;
 		
-		UnityEngine.Object ob=theAssetBundle.mainAsset;
+		UnityEngine.Object ob=theAssetBundle!=null?theAssetBundle.mainAsset:null;
 	
 		
 		func(ob);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 
 
 
@@ -9,6 +10,7 @@ public class ResManager : MonoBehaviour {
 	public static string ReadPath=string.Empty;
 	
 	private ResLoader loader;
+	private List<ResLoader> loaders=new List<ResLoader>();//每个加载都每帧更新，后来的加载不顶替先前的
 	
 	private static ResManager ins;
 	public static ResManager GetIns(){return ins;}
@@ -31,12 +33,14 @@ public class ResManager : MonoBehaviour {
 	public void tUpdate(){
 		if(loader==null)return;
 		
-		loader.tUpdate();
+		for(int i=0;i<loaders.Count;i++)
+			loaders[i].tUpdate();
 	}
 	
 	public void GetRes(string url,CallBack callback){
 		
 		loader=new ResLoader(url,callback);
+		loaders.Add(loader);
 		loader.StartLoad();
 	}
 	

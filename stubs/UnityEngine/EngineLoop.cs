@@ -20,6 +20,13 @@ namespace UnityEngine
         static readonly List<string[]> androidMessages = new List<string[]>();
 
         internal static int frameCount;
+        static System.Threading.Thread mainThread;
+
+        // True on the thread that steps the frames (Unity's main thread), or before any frame.
+        internal static bool OnMainThread
+        {
+            get { return mainThread == null || mainThread == System.Threading.Thread.CurrentThread; }
+        }
 
         // Set by Application.Quit.
         public static bool QuitRequested { get; internal set; }
@@ -39,6 +46,7 @@ namespace UnityEngine
         public static void Step()
         {
             frameCount++;
+            mainThread = System.Threading.Thread.CurrentThread;
             WWW.WaitPending();
             Input.BeginFrame();
             DeliverAndroidMessages();

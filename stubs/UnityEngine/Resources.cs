@@ -100,7 +100,8 @@ namespace UnityEngine
         }
     }
 
-    // A bundle made from bytes: its main asset is a TextAsset holding those bytes.
+    // A bundle made from bytes: its main asset is a TextAsset holding those bytes; no bytes are no bundle
+    // (assetBundle null, as for bad data). Like Unity, CreateFromMemory throws off the main thread.
     public sealed class AssetBundle : Object
     {
         readonly Object m_MainAsset;
@@ -117,7 +118,9 @@ namespace UnityEngine
 
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
         {
-            return new AssetBundleCreateRequest(new AssetBundle(new TextAsset(binary)));
+            if (!EngineLoop.OnMainThread)
+                throw new InvalidOperationException("CreateFromMemory can only be called from the main thread.");
+            return new AssetBundleCreateRequest(binary == null || binary.Length == 0 ? null : new AssetBundle(new TextAsset(binary)));
         }
     }
 

@@ -152,6 +152,18 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
+    public void Job14_TwoRequestsAtOnceEachAnswerTheirOwnCaller()
+    {
+        StartOnline();
+        string uuid = null, analytics = null;
+        HttpNetwork.GetIns().HttpGet("http://terminal.example/v2/uuid", str => uuid = str);
+        HttpNetwork.GetIns().HttpGet("http://analytics.example/analytics/log", str => analytics = str);
+        Frames(2);
+        Assert.Contains("\"data\"", uuid);
+        Assert.Equal("{\"code\":200}", analytics);
+    }
+
+    [Fact]
     public void Job15_AnEventReachesAnalyticsWithItsSortedSignedQuery()
     {
         StartOnline();
@@ -203,6 +215,24 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
             System.Threading.Thread.Sleep(5);
         }
         Assert.Equal(new byte[] { 1, 2, 3, 250 }, Assert.IsType<TextAsset>(got).bytes);
+
+        // two loads at once each reach their own callback; an empty file hands null
+        string second = Path.Combine(dataDir, "second.unity3d"), empty = Path.Combine(dataDir, "empty.unity3d");
+        File.WriteAllBytes(second, new byte[] { 9 });
+        File.WriteAllBytes(empty, new byte[0]);
+        UnityEngine.Object first = null, other = null;
+        bool emptyDone = false;
+        ResManager.GetIns().GetRes(file, ob => first = ob);
+        ResManager.GetIns().GetRes(second, ob => other = ob);
+        ResManager.GetIns().GetRes(empty, ob => emptyDone = ob == null);
+        for (int i = 0; i < 100 && (first == null || other == null || !emptyDone); i++)
+        {
+            Frames(1);
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.Equal(new byte[] { 1, 2, 3, 250 }, Assert.IsType<TextAsset>(first).bytes);
+        Assert.Equal(new byte[] { 9 }, Assert.IsType<TextAsset>(other).bytes);
+        Assert.True(emptyDone);
     }
 
     [Fact]
