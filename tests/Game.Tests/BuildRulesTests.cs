@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -73,5 +74,11 @@ public class BuildRulesTests : GameTest
         Assert.Equal("第一行\r\n二", FileHelper.ReadBytesFromFile(readPath + "tips.txt", 0));
         Assert.Null(FileHelper.ReadBytesFromFile(readPath + "scn9"));
         Assert.Null(FileHelper.ReadBytesFromFile(readPath + "scn9", 0));
+
+        // on the device the assets are inside the installed package (a zip)
+        string apk = Path.Combine(dataDir, "game.apk");
+        ZipFile.CreateFromDirectory(Path.Combine(dataDir, "assets"), apk, CompressionLevel.Optimal, true);
+        Assert.Equal(ms.ToArray(), FileHelper.ReadBytesFromFile("jar:file://" + apk + "!/assets/scn3"));
+        Assert.Null(FileHelper.ReadBytesFromFile("jar:file://" + apk + "!/assets/scn9"));
     }
 }

@@ -219,4 +219,19 @@ public class MenuJobsTests : SceneTest
         Assert.Equal(30, Utils.my_power_cout);
         Assert.Equal(30, PlayerPrefs.GetInt("my_power_cout"));
     }
+
+    [Fact]
+    public void Job12_AStartCountsTheSavedCountdownDownByTheTimeAway()
+    {
+        PlayerPrefs.SetInt("my_power_max", 30);
+        PlayerPrefs.SetInt("my_power_cout", 28);
+        PlayerPrefs.SetInt("power_time_m", 100);
+        long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        PlayerPrefs.SetString("last_Time_cout", "" + (now - 200500));
+        StartGame();
+        Assert.Equal(29, Utils.my_power_cout);
+        Assert.Equal(80, Utils.power_time_m);
+        Assert.Equal(29, PlayerPrefs.GetInt("my_power_cout"));
+        Assert.Equal(80, PlayerPrefs.GetInt("power_time_m"));
+    }
 }

@@ -210,6 +210,11 @@ public class PlayJobsTests : SceneTest
         float x = torpedo.transform.position.x;
         Play("wait 0.2");
         Assert.True(torpedo.transform.position.x < x);
+        ((Bullet)torpedo).SetState(Bullet.IDLE);
+        x = torpedo.transform.position.x;
+        Play("wait 0.2");
+        Assert.Equal(x, torpedo.transform.position.x);
+        ((Bullet)torpedo).SetState(Bullet.SHOOTING);
         for (int i = 0; i < 20 && torpedo != null; i++)
             Play("wait 0.5");
         Assert.True(torpedo == null);

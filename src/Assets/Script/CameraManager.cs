@@ -44,13 +44,18 @@ public class CameraManager : MonoBehaviour {
     public void Init()
     {
         GameObject mainCam = GameObject.Find("Main Camera");
+        if (null == mainCam)
+        {
+            Log.e("CameraManager找不到main camera");
+            return;
+        }
         MainCameraTrm = mainCam.transform;
         MainCamera = mainCam.GetComponent<Camera>();
 		
 		AspectRatio =  1920f/1080f;
 		
-		screenWidth = Screen.width/100;
-		screenHeight = Screen.height/100;
+		screenWidth = Screen.width/100f;
+		screenHeight = Screen.height/100f;
 		
 		if(SelfAdaption)
 		{	
@@ -63,10 +68,6 @@ public class CameraManager : MonoBehaviour {
 			}
 		}
 		
-        if (null == mainCam)
-        {
-            Log.e("CameraManager找不到main camera");
-        }
 
         camOriPos = MainCameraTrm.position;
         camShkeOffset = new Vector3(MainCameraTrm.position.x, 1f, MainCameraTrm.position.z);		

@@ -23,7 +23,7 @@ public class Bullet : TSprite
 	/// <param name="state">State.</param>
 	public void SetState(byte state)
 	{
-		if (state == preState)
+		if (state == curState)
 			return;
 			
 		OnExit();

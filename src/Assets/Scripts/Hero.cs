@@ -240,10 +240,11 @@ public class Hero :TSprite {
 					
 					/// 获得模型
 					Transform modleTrm = temp.transform.FindChild("modle");
-					if(null != modleTrm){
+					if(null != modleTrm && modleTrm.gameObject.activeSelf){
 						modleTrm.gameObject.SetActive(false);
 						
 						temp.collider2D.enabled = false;
+						GameCounter.GetIns().AddKillMonsterNum(1);
 					}
 					/// 获得eff
 					Transform effTrm = temp.transform.FindChild("eff");
@@ -254,8 +255,6 @@ public class Hero :TSprite {
 							oppTrm.gameObject.SetActive(true);	
 						}
 					}
-					
-					GameCounter.GetIns().AddKillMonsterNum(1);
 				}	
 			}
 		}

@@ -303,6 +303,7 @@ public class UtilsShare : MonoBehaviour {
 		power_time_m = power_time_max;
 		long l_time = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 		setStringSave("last_Time_cout", "" + l_time);
+		setIntSave("power_time_m", power_time_m);
 	}
 
 	//gamerun logo 进游戏后先运行/
@@ -1062,7 +1063,7 @@ public class UtilsShare : MonoBehaviour {
 				long c_time = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 				last_time = c_time - last_time;
 
-				long last_m_n = last_time / 1000;
+				long last_m_n = last_time / 1000 + power_time_max - power_time_m;//本轮倒计时开始至今的秒数
 
 				//加int判断/
 				if (last_m_n < int.MaxValue)
@@ -1086,6 +1087,10 @@ public class UtilsShare : MonoBehaviour {
 						setIntSave("my_power_cout", my_power_cout);
 					}
 				}
+				power_time_m = power_time_max - power_time_m;//剩余倒计时
+				setStringSave(_power_time_key, "" + (c_time - last_time % 1000));
+				setIntSave("power_time_m", power_time_m);
+				setIntSave("my_power_cout", my_power_cout);
 			}
 			is_power = true;
 		}
@@ -1524,7 +1529,7 @@ public class UtilsShare : MonoBehaviour {
 
 		if (!File.Exists(ll))
 		{
-			File.CreateText(ll).Close();
+			File.WriteAllLines(ll, new string[] { _text });
 		}
 		else
 		{

@@ -124,7 +124,7 @@ public class gameRunWalkGoldCS : MonoBehaviour
         }
 
         heroWalk_cout = UtilsShare.GetUtils().myWalkNum;
-        if (heroWalk_cout < walkNumMax)
+        if (heroWalk_cout < walkNumMax || walkForegroundSp.value < 1)
         {
             this.setWalkNum();
         }

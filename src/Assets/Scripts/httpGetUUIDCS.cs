@@ -558,7 +558,7 @@ public class httpGetUUIDCS : MonoBehaviour {
                 http_cmac.value_string = cmac_temp;
                 temp_http_url.Add(http_cmac);
 
-                UtilsShare.GetUtils().setStringSave("cmac", macC_label.ToString());
+                UtilsShare.GetUtils().setStringSave("cmac", cmac_temp);
             }
 
             {
@@ -1226,7 +1226,7 @@ public class httpGetUUIDCS : MonoBehaviour {
 	IEnumerator setInputPopMsg()
 	{
 		string temp_data = UtilsShare.GetUtils().getStringSave("data");
-		string url = "http://gamecode.example/index/query?uuid=" + temp_data +"&gcode="+ input_pop_code +"&gname=SwimmerGame";
+		string url = "http://gamecode.example/index/query?uuid=" + temp_data +"&gcode="+ System.Uri.EscapeDataString(input_pop_code) +"&gname=SwimmerGame";
 		WWW www_instance = new WWW(url.ToString());
 		yield return www_instance;
 		if (www_instance.error != null)

@@ -75,6 +75,7 @@ public class MoveComp:Comp {
 			break;
 		case WAIT://等待背景替换完成阶段,所在位置背景替换完成后Idle状态
 			StartCoroutine (load ());
+			state=0;//load 结束后进入 OVER，只启动一次
 			break;
 		case OVER://最终移出屏幕阶段
 			state=0;

@@ -1,8 +1,9 @@
 using System.IO;
+using System.IO.Compression;
 using System.Text;
 
 /// <summary>
-/// 读取本地文件；路径可为 ResManager.ReadPath 的 "jar:file://...!/assets/..." 形式；文件不存在时返回 null
+/// 读取本地文件；路径可为 ResManager.ReadPath 的 "jar:file://...!/assets/..." 形式（"!" 前为安装包时读包内条目）；文件不存在时返回 null
 /// </summary>
 public class FileHelper {
 
@@ -13,6 +14,19 @@ public class FileHelper {
 	}
 
 	public static byte[] ReadBytesFromFile(string path){
+		int bang = path.IndexOf("!/");
+		if (path.StartsWith("jar:file://") && bang > 0 && File.Exists(path.Substring(11, bang - 11))){
+			// 包内路径：从安装包（zip）里读取条目
+			using (ZipArchive zip = ZipFile.OpenRead(path.Substring(11, bang - 11))){
+				ZipArchiveEntry entry = zip.GetEntry(path.Substring(bang + 2));
+				if (entry == null)
+					return null;
+				MemoryStream ms = new MemoryStream();
+				using (Stream s = entry.Open())
+					s.CopyTo(ms);
+				return ms.ToArray();
+			}
+		}
 		path = LocalPath(path);
 		if (!File.Exists(path))
 			return null;

@@ -18,7 +18,7 @@ public class httpSocketGD : baseGameSoket
 
 	protected override void OnPack(byte[] data)
 	{
-		string str_msg = data.ToString();
+		string str_msg = System.Text.Encoding.UTF8.GetString(data);
 		Debug.Log ("联网数据 ：" + str_msg.ToString());
 	}
 }

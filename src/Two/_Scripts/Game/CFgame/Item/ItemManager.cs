@@ -63,6 +63,7 @@ public class ItemManager : MonoBehaviour
 		{
 			curItem.State = 2;
 			AddItem(curItem);
+			curItem = null;
 		
 			
 		}
