@@ -11,6 +11,7 @@ public class ResLoader  {
 	
 	private AssetBundleCreateRequest abcr;
 	public AssetBundle theAssetBundle;
+	public bool done;//回调已交出，ResManager 不再更新它
 	private volatile bool b;//读完文件后置位，由主线程 tUpdate 创建 bundle
 	private int readTotal;
 	
@@ -53,6 +54,7 @@ public class ResLoader  {
 		} catch (Exception e) {
 		    this.fs = null;
 		    Debug.LogError("!!!!!TPCFSReader.严重BUG!!! 文件读取失败" + fileName + " " + e.ToString());
+		    done=true;
 		    func(null);
 		}
 		if(this.fs != null) {
@@ -91,6 +93,7 @@ public class ResLoader  {
 		UnityEngine.Object ob=theAssetBundle!=null?theAssetBundle.mainAsset:null;
 	
 		
+		done=true;
 		func(ob);
 	}
 	

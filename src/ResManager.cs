@@ -10,7 +10,7 @@ public class ResManager : MonoBehaviour {
 	public static string ReadPath=string.Empty;
 	
 	private ResLoader loader;
-	private List<ResLoader> loaders=new List<ResLoader>();//每个加载都每帧更新，后来的加载不顶替先前的
+	private List<ResLoader> loaders=new List<ResLoader>();//未完成的加载都每帧更新，后来的加载不顶替先前的
 	
 	private static ResManager ins;
 	public static ResManager GetIns(){return ins;}
@@ -35,6 +35,7 @@ public class ResManager : MonoBehaviour {
 		
 		for(int i=0;i<loaders.Count;i++)
 			loaders[i].tUpdate();
+		loaders.RemoveAll(l=>l.done);
 	}
 	
 	public void GetRes(string url,CallBack callback){

@@ -15,9 +15,10 @@ public class FileHelper {
 
 	public static byte[] ReadBytesFromFile(string path){
 		int bang = path.IndexOf("!/");
-		if (path.StartsWith("jar:file://") && bang > 0 && File.Exists(path.Substring(11, bang - 11))){
+		string package = path.StartsWith("jar:file://") && bang > 0 ? path.Substring("jar:file://".Length, bang - "jar:file://".Length) : null;
+		if (package != null && File.Exists(package)){
 			// 包内路径：从安装包（zip）里读取条目
-			using (ZipArchive zip = ZipFile.OpenRead(path.Substring(11, bang - 11))){
+			using (ZipArchive zip = ZipFile.OpenRead(package)){
 				ZipArchiveEntry entry = zip.GetEntry(path.Substring(bang + 2));
 				if (entry == null)
 					return null;
