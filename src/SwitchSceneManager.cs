@@ -40,7 +40,7 @@ public class  SwitchSceneManager : MonoBehaviour{
 	}
 
 	public void SwitchScene(int level){ 
-		GameState.GetIns().SwitchState(GameState.GAME_STATE_Loading);
+		GameState.GetIns().SwitchState(GameState.GS_SCENE_LOADING);
 		ResetProgress();
 		curSceneID=level;
 		totalResNum=100;
@@ -56,7 +56,7 @@ public class  SwitchSceneManager : MonoBehaviour{
 	}
 	
 	public void UnloadScene2RoleAttr(){
-		GameState.GetIns().SwitchState(GameState.GAME_STATE_Loading);
+		GameState.GetIns().SwitchState(GameState.GS_SCENE_LOADING);
 		
 		LoadingState=LOADING_SWITCH_ROLEAT;
 		ResetProgress();
@@ -66,7 +66,7 @@ public class  SwitchSceneManager : MonoBehaviour{
 	}
 	
 	public void Switch2NextLevel(int level){
-		GameState.GetIns().SwitchState(GameState.GAME_STATE_Loading);
+		GameState.GetIns().SwitchState(GameState.GS_SCENE_LOADING);
 		
 		ResetProgress();
 		LoadingState=LOADING_SWITCH_SCENE;
@@ -76,7 +76,7 @@ public class  SwitchSceneManager : MonoBehaviour{
 	}
 	
 	public void UnloadScene(){
-		GameState.GetIns().SwitchState(GameState.GAME_STATE_Loading);
+		GameState.GetIns().SwitchState(GameState.GS_SCENE_LOADING);
 		LoadingState=LOADING_UNLOAD_SCENE;
 		
 		ResetProgress();
@@ -192,10 +192,10 @@ public class  SwitchSceneManager : MonoBehaviour{
 				GameState.GetIns().SwitchState(17);
 			}
 			else if(LoadingState==LOADING_UNLOAD_SCENE){
-				GameState.GetIns().SwitchState(GameState.GAME_STATE_MEUN);
+				GameState.GetIns().SwitchState(GameState.GS_GAME_MENU);
 			}
 			else if(LoadingState==LOADING_SWITCH_ROLEAT){
-				GameState.GetIns().SwitchState(GameState.GAME_STATE_ShopAt);
+				GameState.GetIns().SwitchState(GameState.GS_ATTRIBUTEUPGRADE);
 			}
 		}
 	}

@@ -73,7 +73,7 @@ public class MenuJobsTests : SceneTest
         Assert.Equal(100, GameCounter.GetIns().CoinNum);
 
         screen = Play("send AndroidHelper addSessionId 20261210001");
-        Assert.Equal(Constanst.BUY_WIDGET_POP, Utils.utilsState);
+        Assert.Equal(GameState.GS_Loading_Buy_Menu, Utils.utilsState);
         screen = Play("esc");
         Assert.Equal(GameState.GS_SHOP_MENU, GameState.GetIns().GetCurState());
         Assert.Contains("一点金币", screen);

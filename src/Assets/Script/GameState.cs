@@ -23,26 +23,6 @@ public class GameState : MonoBehaviour
     public const byte GS_GAMEOVER = 24;
     public const byte GS_RESURRECTION = 25;
 
-    public const byte GAME_STATE_Loading = GS_SCENE_LOADING;
-    public const byte GAME_STATE_MEUN = GS_GAME_MENU;
-    public const byte GAME_STATE_ShopAt = GS_ATTRIBUTEUPGRADE;
-
-    public class State
-    {
-        public const byte Playing = GS_PLAYING;
-        public const byte GameOver = GS_GAMEOVER;
-    }
-
-    public enum GameStateType
-    {
-        Page_Story1 = GS_ROLE_SELECT,
-        Page_Shop = GS_SHOP_MENU,
-        Page_SetAudio = GS_MUSIC_MENU,
-        Page_lotteryGame = GS_DUIHUSN_MENU,
-        Page_Skill = GS_SUCCESS,
-        Page_Attribute = GS_RESURRECTION,
-    }
-
     //Instance
     private static GameState ins;
 

@@ -15,14 +15,6 @@ public class InputManager : MonoBehaviour
     public const int SOUND_ADD = 128;
     public const int SOUND_SUB = 256;
 
-    public const int KEY_UP = UP, KEY_DOWN = DOWN, KEY_LEFT = LEFT, KEY_RIGHT = RIGHT, KEY_SPACE = ENTER, KEY_ESC = RETURN;
-    public const int Key_Up = UP, Key_Down = DOWN, Key_Left = LEFT, Key_Right = RIGHT, Key_M = ENTER, Key_Esc = RETURN;
-
-    public class InputType
-    {
-        public const int KeyCode_Left = LEFT, KeyCode_Right = RIGHT, KeyCode_B = ENTER;
-    }
-
     private static InputManager ins;
     private int keyDownCode = 0;
     private int keyUpCode = 0;

@@ -14,7 +14,7 @@ public class playMenuUI : MonoBehaviour
 
     void Awake()
     {
-        if (UtilsShare.GetUtils().getDevice() == pcMacType.pc_mac)
+        if (UtilsShare.GetUtils().getDevice() == UtilsShare.device_tv)
         {
             function_length = FunctionArray.Length;
             for (int i = 0; i < function_length; i++)
@@ -139,21 +139,21 @@ public class playMenuUI : MonoBehaviour
         
         if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
         {
-            if (InputManager.GetIns().KeyUp(InputManager.Key_Left))
+            if (InputManager.GetIns().KeyUp(InputManager.LEFT))
             {
                 if (Function_id > 0)
                     setFunction(-1);
             }
-            if (InputManager.GetIns().KeyUp(InputManager.Key_Right))
+            if (InputManager.GetIns().KeyUp(InputManager.RIGHT))
             {
                 if (Function_id + 1 < function_length)
                     setFunction(1);
             }
-            if (InputManager.GetIns().KeyUp(InputManager.Key_M))
+            if (InputManager.GetIns().KeyUp(InputManager.ENTER))
             {
                 setEnterButt();
             }
-            if (InputManager.GetIns().KeyUp(InputManager.Key_Esc))
+            if (InputManager.GetIns().KeyUp(InputManager.RETURN))
             {
                 OnClickReturn();
             }
@@ -175,7 +175,7 @@ public class playMenuUI : MonoBehaviour
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             gameObject.SetActive(false);
             UtilsShare.GetUtils().oldUtilsState = UtilsShare.GetUtils().utilsState;
-            GameState.GetIns().SwitchState((int)GameState.GameStateType.Page_Shop);
+            GameState.GetIns().SwitchState(GameState.GS_SHOP_MENU);
         }
     }
     public void OnColliderEndlessPatternButt()
@@ -192,7 +192,7 @@ public class playMenuUI : MonoBehaviour
         if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
-            GameState.GetIns().SwitchState((int)GameState.GameStateType.Page_SetAudio);
+            GameState.GetIns().SwitchState(GameState.GS_MUSIC_MENU);
         }
     }
 
@@ -210,7 +210,7 @@ public class playMenuUI : MonoBehaviour
         if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
-            GameState.GetIns().SwitchState((int)GameState.GameStateType.Page_lotteryGame);
+            GameState.GetIns().SwitchState(GameState.GS_DUIHUSN_MENU);
         }
     }
     public void OnColliderPlayGameButt()
@@ -219,7 +219,7 @@ public class playMenuUI : MonoBehaviour
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             gameObject.SetActive(false);
-            GameState.GetIns().SwitchState((int)GameState.GameStateType.Page_Story1);
+            GameState.GetIns().SwitchState(GameState.GS_ROLE_SELECT);
         }
     }
 }

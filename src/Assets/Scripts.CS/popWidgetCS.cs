@@ -35,7 +35,7 @@ public class popWidgetCS : MonoBehaviour
 	        pop_left_butt_sp.SetActive(true);
 	        pop_right_butt_sp.SetActive(true);
 
-            if (UtilsShare.GetUtils().getDevice() == pcMacType.pc_mac)
+            if (UtilsShare.GetUtils().getDevice() == UtilsShare.device_tv)
             {
                 pop_butt_foreground_sp[butt_cout].enabled = true;
                 pop_butt_foreground_sp[(butt_cout + 1) % 2].enabled = false;
@@ -97,7 +97,7 @@ public class popWidgetCS : MonoBehaviour
     }
     private void setButtCoutId()
     {
-        if (UtilsShare.GetUtils().getDevice() == pcMacType.pc_mac)
+        if (UtilsShare.GetUtils().getDevice() == UtilsShare.device_tv)
         {
             pop_butt_foreground_sp[butt_cout].enabled = true;
             pop_butt_foreground_sp[(butt_cout + 1) % 2].enabled = false;
@@ -224,7 +224,7 @@ public class popWidgetCS : MonoBehaviour
                             gameObject.SetActive(false);
                             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
                             UtilsShare.GetUtils().is_Jump_state = true;
-                            UtilsShare.GetUtils().nextUtilsState = (int)GameState.GameStateType.Page_Shop;
+                            UtilsShare.GetUtils().nextUtilsState = GameState.GS_SHOP_MENU;
                             UtilsShare.GetUtils().setPopTitle("金币不足", 1);
                         }
                         else
@@ -273,7 +273,7 @@ public class popWidgetCS : MonoBehaviour
 	{
         if (UtilsShare.GetUtils().utilsState != 10)
         {
-            if (InputManager.GetIns().KeyUp(InputManager.Key_M))
+            if (InputManager.GetIns().KeyUp(InputManager.ENTER))
             {
                 if (butt_cout_max <= 1)
                 {
@@ -292,7 +292,7 @@ public class popWidgetCS : MonoBehaviour
                 }
             }
 
-            if (InputManager.GetIns().KeyUp(InputManager.Key_Left))
+            if (InputManager.GetIns().KeyUp(InputManager.LEFT))
             {
                 if (butt_cout_max > 1 && butt_cout != 0)
                 {
@@ -300,7 +300,7 @@ public class popWidgetCS : MonoBehaviour
                     setButtCoutId();
                 }
             }
-            if (InputManager.GetIns().KeyUp(InputManager.Key_Right))
+            if (InputManager.GetIns().KeyUp(InputManager.RIGHT))
             {
                 if (butt_cout_max > 1 && butt_cout != 1)
                 {

@@ -79,7 +79,7 @@ public class shopWidgetCS : MonoBehaviour
 
     public void init()
     {
-        if (UtilsShare.GetUtils().utilsState == (int)GameState.GameStateType.Page_Attribute)
+        if (UtilsShare.GetUtils().utilsState == GameState.GS_RESURRECTION)
         {
             top_id = 0;
 
@@ -88,7 +88,7 @@ public class shopWidgetCS : MonoBehaviour
 
             maskBackgroundSp.SetActive(true);
         }
-        else if(UtilsShare.GetUtils().utilsState == (int)GameState.GameStateType.Page_Skill)
+        else if(UtilsShare.GetUtils().utilsState == GameState.GS_SUCCESS)
         {
             top_id = 1;
             maskBackgroundSp.SetActive(true);
@@ -356,11 +356,11 @@ public class shopWidgetCS : MonoBehaviour
 	{
         if (UtilsShare.GetUtils().utilsState != 10 && ! UtilsShare.GetUtils().is_pop_title)
         {
-            if (InputManager.GetIns().KeyUp(InputManager.Key_M))
+            if (InputManager.GetIns().KeyUp(InputManager.ENTER))
             {
                 OnClickEnder();
             }
-            else if (InputManager.GetIns().KeyUp(InputManager.Key_Esc))
+            else if (InputManager.GetIns().KeyUp(InputManager.RETURN))
             {
                 OnClickReturn();
             }
@@ -368,7 +368,7 @@ public class shopWidgetCS : MonoBehaviour
             switch (shop_state)
             {
                 case ShopBuyState.Shop_Gold:
-                    if (InputManager.GetIns().KeyUp(InputManager.Key_Up))
+                    if (InputManager.GetIns().KeyUp(InputManager.UP))
     			    {
     				    if(!is_top)
     				    {
@@ -383,7 +383,7 @@ public class shopWidgetCS : MonoBehaviour
                             setShow();
     				    }
     			    }
-    			    else if(InputManager.GetIns().KeyUp(InputManager.Key_Down))
+    			    else if(InputManager.GetIns().KeyUp(InputManager.DOWN))
     			    {
     				    if(is_top)
                         {
@@ -396,7 +396,7 @@ public class shopWidgetCS : MonoBehaviour
                             setShow();
     				    }
     			    }
-    			    else if(InputManager.GetIns().KeyUp(InputManager.Key_Left))
+    			    else if(InputManager.GetIns().KeyUp(InputManager.LEFT))
     			    {
     				    if(is_top)
     				    {
@@ -404,7 +404,7 @@ public class shopWidgetCS : MonoBehaviour
                             setShow();
     				    }
     			    }
-    			    else if(InputManager.GetIns().KeyUp(InputManager.Key_Right))
+    			    else if(InputManager.GetIns().KeyUp(InputManager.RIGHT))
     			    {
     				    if(is_top)
                         {
@@ -414,7 +414,7 @@ public class shopWidgetCS : MonoBehaviour
     			    }
                     break;
                 case ShopBuyState.Shop_Prop:
-                    if (InputManager.GetIns().KeyUp(InputManager.Key_Up))
+                    if (InputManager.GetIns().KeyUp(InputManager.UP))
                     {
                         if (!is_top)
                         {
@@ -429,7 +429,7 @@ public class shopWidgetCS : MonoBehaviour
                             setShow();
                         }
                     }
-                    else if (InputManager.GetIns().KeyUp(InputManager.Key_Down))
+                    else if (InputManager.GetIns().KeyUp(InputManager.DOWN))
                     {
                         if (is_top)
                         {
@@ -442,7 +442,7 @@ public class shopWidgetCS : MonoBehaviour
                             setShow();
                         }
                     }
-                    else if (InputManager.GetIns().KeyUp(InputManager.Key_Left))
+                    else if (InputManager.GetIns().KeyUp(InputManager.LEFT))
                     {
                         if (is_top)
                         {
@@ -450,7 +450,7 @@ public class shopWidgetCS : MonoBehaviour
                             setShow();
                         }
                     }
-                    else if (InputManager.GetIns().KeyUp(InputManager.Key_Right))
+                    else if (InputManager.GetIns().KeyUp(InputManager.RIGHT))
                     {
                         if (is_top)
                         {
@@ -466,7 +466,7 @@ public class shopWidgetCS : MonoBehaviour
     {
         if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState != 10)
         {
-            if (UtilsShare.GetUtils().utilsState == (int)GameState.GameStateType.Page_Attribute)
+            if (UtilsShare.GetUtils().utilsState == GameState.GS_RESURRECTION)
             {
                 //回到暂停页面 加载暂停页面 元素
                 UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
@@ -476,7 +476,7 @@ public class shopWidgetCS : MonoBehaviour
                 pauseUIWidget.SetActive(true);
                 pauseUIWidget.GetComponent<pauseWidgetCS>().setResurrectionText();
             }
-            else if(UtilsShare.GetUtils().utilsState == (int)GameState.GameStateType.Page_Skill)
+            else if(UtilsShare.GetUtils().utilsState == GameState.GS_SUCCESS)
             {
                 //回到成功页面
                 UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);

@@ -65,7 +65,7 @@ public class Hero :TSprite {
 		
 		switch(str){
 		case "EVENT_HERO_MOVE_ON_OVER":
-			GameState.GetIns().SwitchState(mGameState.eMap_pass) ;
+			GameState.GetIns().SwitchState(GameState.GS_SUCCESS) ;
 			break;
 		}
 		
@@ -88,7 +88,7 @@ public class Hero :TSprite {
 	public void OnHeroDie(){
 		
 		GameCounter.GetIns().AddDieNum();
-		GameState.GetIns().SwitchState(mGameState.eGameOver);
+		GameState.GetIns().SwitchState(GameState.GS_RESURRECTION);
 	}
 	
 	/// <summary>
@@ -97,7 +97,7 @@ public class Hero :TSprite {
 	public bool CanInput(){
 		bool bFlag = true;
 		
-		if(!GameState.GetIns().IsCurState(mGameState.eRun))
+		if(!GameState.GetIns().IsCurState(GameState.GS_PLAYING))
 			bFlag = false;
 		
 		if(fsm.IsCurrStateID("MOVE_ON")){

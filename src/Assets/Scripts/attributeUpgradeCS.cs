@@ -74,7 +74,7 @@ public class attributeUpgradeCS : MonoBehaviour
         {//跳转到金币页面
             utils.playAudio(utils.menuButtClickAudio);
             utils.is_Jump_state = true;
-            utils.nextUtilsState = (int)GameState.GameStateType.Page_Shop;
+            utils.nextUtilsState = GameState.GS_SHOP_MENU;
             utils.setPopTitle("金币不足", 1);
             return;
         }
@@ -92,21 +92,21 @@ public class attributeUpgradeCS : MonoBehaviour
     {
         if (!UtilsShare.GetUtils().is_pop_title)
         {
-            if (InputManager.GetIns().KeyUp(InputManager.KEY_UP))
+            if (InputManager.GetIns().KeyUp(InputManager.UP))
             {
                 if (light_id > 0)
                     setLight(-1);
             }
-            if (InputManager.GetIns().KeyUp(InputManager.KEY_DOWN))
+            if (InputManager.GetIns().KeyUp(InputManager.DOWN))
             {
                 if (light_id + 1 < attributeLight.Length)
                     setLight(1);
             }
-            if (InputManager.GetIns().KeyUp(InputManager.KEY_SPACE))
+            if (InputManager.GetIns().KeyUp(InputManager.ENTER))
             {
                 upgradeAttribute();
             }
-            if (InputManager.GetIns().KeyUp(InputManager.KEY_ESC))
+            if (InputManager.GetIns().KeyUp(InputManager.RETURN))
             {
                 UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
                 gameObject.SetActive(false);

@@ -165,7 +165,7 @@ public class choiceRoleUiCS : MonoBehaviour
 		{
 			UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio,false);
 			this.gameObject.SetActive(false);
-			GameState.GetIns().SwitchState(Macros.GAME_MENU);
+			GameState.GetIns().SwitchState(GameState.GS_GAME_MENU);
 		}
     }
 
@@ -179,7 +179,7 @@ public class choiceRoleUiCS : MonoBehaviour
 			if(UtilsShare.GetUtils().hero_role_id==0  || idID > 0)
 			{
 				this.gameObject.SetActive(false);
-				GameState.GetIns().SwitchState(Macros.GAME_ROLE_UPGRAD);
+				GameState.GetIns().SwitchState(GameState.GS_ATTRIBUTEUPGRADE);
 			}else
 			{                
 				string[] shopArray = UtilsShare.GetUtils().hero_synopsisText[UtilsShare.GetUtils().hero_role_id].Split(',');				
@@ -198,7 +198,7 @@ public class choiceRoleUiCS : MonoBehaviour
 			if(UtilsShare.GetUtils().hero_role_id==0 || idID > 0)
 			{
 				this.gameObject.SetActive(false);
-				GameState.GetIns().SwitchState(Macros.GAME_MAPS);
+				GameState.GetIns().SwitchState(GameState.GS_GAME_MAPS);
 			}else
 			{				
 				string[] shopArray = UtilsShare.GetUtils().hero_synopsisText[UtilsShare.GetUtils().hero_role_id].Split(',');

@@ -26,7 +26,7 @@ public class countDownNumberCS : MonoBehaviour {
         }else
         {
             this.gameObject.SetActive(false);
-            GameState.GetIns().SwitchState(Macros.GAME_RUN_PLAY);
+            GameState.GetIns().SwitchState(GameState.GS_PLAYING);
         }
     }
 }

@@ -101,7 +101,7 @@ public class gameRunSkillButt : MonoBehaviour {
 
     public void setSkillCanRelease()
     {
-        if (!is_Skill_CanRelease && UtilsShare.GetUtils().utilsState == Macros.GAME_RUN_PLAY)
+        if (!is_Skill_CanRelease && UtilsShare.GetUtils().utilsState == GameState.GS_PLAYING)
         {
             string playerPrefsKey;
             if (skill_id == 0)

@@ -106,7 +106,7 @@ public class gameRunUIWidget : MonoBehaviour
             this.setShowHeroHp();
         }
 
-        if (UtilsShare.GetUtils().utilsState == Macros.GAME_RUN_PLAY)
+        if (UtilsShare.GetUtils().utilsState == GameState.GS_PLAYING)
         {
             if (InputManager.GetIns().KeyUp(ButtonKey.BTN_LEFT))
             {
@@ -136,7 +136,7 @@ public class gameRunUIWidget : MonoBehaviour
     
     public void setPauseWidget()
     {
-        GameState.GetIns().SwitchState(Macros.GAMEPOPPAUSE);
+        GameState.GetIns().SwitchState(GameState.GS_PAUSE);
     }
 
     public void setSkillAction(int _id)

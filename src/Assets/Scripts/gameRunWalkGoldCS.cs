@@ -129,7 +129,7 @@ public class gameRunWalkGoldCS : MonoBehaviour
             this.setWalkNum();
         }
 
-        if (UtilsShare.GetUtils().utilsState == Macros.GAME_RUN_PLAY)
+        if (UtilsShare.GetUtils().utilsState == GameState.GS_PLAYING)
         {
             lastTime_cout = (Time.time - lastTime);
             if (lastTime_cout > 1)

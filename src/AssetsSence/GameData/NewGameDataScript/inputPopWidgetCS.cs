@@ -42,12 +42,12 @@ public class inputPopWidgetCS : MonoBehaviour {
 		}
 	}
 	public void OnEnterButt(){
-		if (UtilsShare.GetUtils().utilsState != Constanst.BUY_WIDGET_POP) {
+		if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu) {
 			if (duihuanmaLabel.text.Length > 0 && duihuanmaLabel.text != "请输入兑换码") {
 				UtilsShare.GetUtils().playAudio (UtilsShare.GetUtils().menuButtClickAudio, false);
 				httpGetUUIDCS.GetHttpUUID ().setInputMsg (duihuanmaLabel.text);
 				UtilsShare.GetUtils().oldBuyUtilsState = UtilsShare.GetUtils ().utilsState;
-				GameState.GetIns ().SwitchState (Constanst.BUY_WIDGET_POP);
+				GameState.GetIns ().SwitchState (GameState.GS_Loading_Buy_Menu);
 			}else{
 				UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio, false);
 				UtilsShare.GetUtils().setPopTitle("请输入兑换码", 1);
@@ -55,15 +55,15 @@ public class inputPopWidgetCS : MonoBehaviour {
 		}
 	}
 	public void OnReturnButt(){
-		if (UtilsShare.GetUtils().utilsState != Constanst.BUY_WIDGET_POP) {
+		if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu) {
 			gameObject.SetActive (false);
 			GameState.GetIns ().SwitchState (2);
 		}
 	}
 	void Update(){
-		if (UtilsShare.GetUtils().is_pop_title || UtilsShare.GetUtils().utilsState == Constanst.BUY_WIDGET_POP)
+		if (UtilsShare.GetUtils().is_pop_title || UtilsShare.GetUtils().utilsState == GameState.GS_Loading_Buy_Menu)
 			return;
-		if (InputManager.GetIns ().KeyUp (InputManager.KEY_SPACE)) {
+		if (InputManager.GetIns ().KeyUp (InputManager.ENTER)) {
 			switch (duihuan_Cout) {
 			case 0:
 				duihuanmaLabel.text = string.Empty;
@@ -77,24 +77,24 @@ public class inputPopWidgetCS : MonoBehaviour {
 				OnEnterButt ();
 				break;
 			}
-		} else if (InputManager.GetIns ().KeyUp (InputManager.KEY_ESC)) {
+		} else if (InputManager.GetIns ().KeyUp (InputManager.RETURN)) {
 			OnReturnButt ();
-		} else if (InputManager.GetIns ().KeyUp (InputManager.KEY_UP)) {
+		} else if (InputManager.GetIns ().KeyUp (InputManager.UP)) {
 			if (duihuan_Cout != 0) {
 				duihuan_Cout = 0;
 				showInputPop (true);
 			}
-		} else if (InputManager.GetIns ().KeyUp (InputManager.KEY_DOWN)) {
+		} else if (InputManager.GetIns ().KeyUp (InputManager.DOWN)) {
 			if (duihuan_Cout == 0) {
 				duihuan_Cout = 1;
 				showInputPop (true);
 			}
-		} else if (InputManager.GetIns ().KeyUp (InputManager.KEY_LEFT)) {
+		} else if (InputManager.GetIns ().KeyUp (InputManager.LEFT)) {
 			if (duihuan_Cout > 1) {
 				duihuan_Cout = 1;
 				showInputPop (true);
 			}
-		} else if (InputManager.GetIns ().KeyUp (InputManager.KEY_RIGHT)) {
+		} else if (InputManager.GetIns ().KeyUp (InputManager.RIGHT)) {
 			if (duihuan_Cout == 1) {
 				duihuan_Cout = 2;
 				showInputPop (true);

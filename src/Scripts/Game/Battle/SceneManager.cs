@@ -327,7 +327,7 @@ public class SceneManager
     public void tUpdate()
     {
 
-        if (GameState.GetIns().IsCurState(GameState.State.GameOver))
+        if (GameState.GetIns().IsCurState(GameState.GS_GAMEOVER))
         {
             return;
         }
@@ -542,7 +542,7 @@ public class SceneManager
             tmp.Translate(-nearMoveSpeed, 0.0f, 0.0f);
         }
 
-        if (GameState.GetIns().IsCurState(GameState.State.Playing))
+        if (GameState.GetIns().IsCurState(GameState.GS_PLAYING))
         {
             GameCounter.GetIns().AddCurDis(mapInfo.NearSpeed * time);
         }

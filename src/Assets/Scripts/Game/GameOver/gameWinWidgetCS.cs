@@ -161,12 +161,12 @@ public class gameWinWidgetCS : MonoBehaviour {
 	{
 		if(is_runAction)
 		{
-			if(InputManager.GetIns().KeyUp(InputManager.InputType.KeyCode_B) )
+			if(InputManager.GetIns().KeyUp(InputManager.ENTER) )
 			{
 				onOKButtClick();
 			}
 			
-			if(InputManager.GetIns().KeyUp(InputManager.InputType.KeyCode_Left) )
+			if(InputManager.GetIns().KeyUp(InputManager.LEFT) )
 			{
 				if(is_win)
 				{
@@ -185,7 +185,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 				}
 			}
 			
-			if(InputManager.GetIns().KeyUp(InputManager.InputType.KeyCode_Right) )
+			if(InputManager.GetIns().KeyUp(InputManager.RIGHT) )
 			{
 				if(is_win)
 				{

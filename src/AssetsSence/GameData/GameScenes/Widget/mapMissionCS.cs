@@ -25,7 +25,7 @@ public class mapMissionCS : MonoBehaviour {
 		GameState.GetIns ().SwitchState (18);
 	}
 	void Update(){
-		if (InputManager.GetIns ().KeyUp (InputManager.KEY_SPACE)) {
+		if (InputManager.GetIns ().KeyUp (InputManager.ENTER)) {
 			setClickButt ();
 		}
 	}

@@ -120,9 +120,9 @@ public class mapScenesUI : MonoBehaviour {
 			return;
 		if (map_widget.transform.position.x < -0.01f || map_widget.transform.position.x > 0.01f)
 			return;
-		if (InputManager.GetIns ().KeyUp (InputManager.KEY_RIGHT)) {
+		if (InputManager.GetIns ().KeyUp (InputManager.RIGHT)) {
 			OnRightArrowClick();
-		} else if (InputManager.GetIns ().KeyUp (InputManager.KEY_LEFT)) {
+		} else if (InputManager.GetIns ().KeyUp (InputManager.LEFT)) {
 			OnLeftArrowClick();
 		}
 	}
