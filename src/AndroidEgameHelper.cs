@@ -58,33 +58,33 @@ public class AndroidEgameHelper {
 		case "success":
 			Toast("success itemID:"+itemID);
 					
-			string ss=itemID;
+			string returnPayid=itemID;
 			switch(itemID){
 				case "5":
-					ss="6";
+					returnPayid="6";
 					break;
 				case "6":
-					ss="7";
+					returnPayid="7";
 					break;
 				case "7":
-					ss="5";
+					returnPayid="5";
 					break;
 				case "8":
 					break;
 				case "9":
 					break;
 				case "10":
-					ss="11";
+					returnPayid="11";
 					break;
 				case "11":
-					ss="10";
+					returnPayid="10";
 					break;
 			}
 			
-			UtilsShare.GetUtils().yidongReturnMsg(ss,money);
+			UtilsShare.GetUtils().yidongReturnMsg(returnPayid,money);
 			
-			string tt=GetUrl(System.Convert.ToString(fuckNum),System.Convert.ToString(itemID),"tvegame","TRADE_SUCCESS","orderno");
-			string url=HttpNetwork.payResultUrl+tt+"&sign="+Md5.Encode(tt+Md5.key);
+			string requires=GetUrl(System.Convert.ToString(fuckNum),System.Convert.ToString(itemID),"tvegame","TRADE_SUCCESS","orderno");
+			string url=HttpNetwork.payResultUrl+requires+"&sign="+Md5.Encode(requires+Md5.key);
 		    HttpNetwork.GetIns().HttpGet(url,new HttpNetwork.OnGetRespone(CallBack));	
 			break;
 		case "faile":

@@ -57,33 +57,33 @@ public class AndroidLetvHelper {
 		case "success":
 			Toast("success itemID:"+itemID);
 			
-			string ss=itemID;
+			string payid=itemID;
 			switch(itemID){
 				case "5":
-					ss="6";
+					payid="6";
 					break;
 				case "6":
-					ss="7";
+					payid="7";
 					break;
 				case "7":
-					ss="5";
+					payid="5";
 					break;
 				case "8":
 					break;
 				case "9":
 					break;
 				case "10":
-					ss="11";
+					payid="11";
 					break;
 				case "11":
-					ss="10";
+					payid="10";
 					break;
 			}
 			
-			UtilsShare.GetUtils().yidongReturnMsg(ss,money);
+			UtilsShare.GetUtils().yidongReturnMsg(payid,money);
 			
-			string tt=GetUrl(System.Convert.ToString(fuckNum),System.Convert.ToString(itemID),"tvletv","TRADE_SUCCESS","orderno");
-			string url=HttpNetwork.payResultUrl+tt+"&sign="+Md5.Encode(tt+Md5.key);
+			string requires=GetUrl(System.Convert.ToString(fuckNum),System.Convert.ToString(itemID),"tvletv","TRADE_SUCCESS","orderno");
+			string url=HttpNetwork.payResultUrl+requires+"&sign="+Md5.Encode(requires+Md5.key);
 		    HttpNetwork.GetIns().HttpGet(url,new HttpNetwork.OnGetRespone(CallBack));	
 			break;
 		case "faile":

@@ -35,19 +35,19 @@ public class AndroidMobileHelper {
 		this.itemID=System.Convert.ToString(itemID);
 		this.money=System.Convert.ToString(money);	
 		fuckNum=money*100;
-		string _money="";
+		string _payCode="";
 		string _itemID="";
 		Toast("itemID:"+itemID);
 		if(itemID>8){
-			_money="0"+System.Convert.ToString(itemID+1);
-			_itemID=_money;
+			_payCode="0"+System.Convert.ToString(itemID+1);
+			_itemID=_payCode;
 		}else{
-			_money="00"+System.Convert.ToString(itemID+1);
-			_itemID=_money;
+			_payCode="00"+System.Convert.ToString(itemID+1);
+			_itemID=_payCode;
 		}	
 
 
-		androidJavaObject.Call("SdkPay",_money,_itemID);
+		androidJavaObject.Call("SdkPay",_payCode,_itemID);
 	}
 	
 	public void JavaCallBack(string str){
@@ -69,16 +69,16 @@ public class AndroidMobileHelper {
 		case "success":
 			Toast("success itemID:"+itemID);
 			
-			string ss=itemID;
+			string payid=itemID;
 			switch(itemID){
 				case "5":
-					ss="6";
+					payid="6";
 					break;
 				case "6":
-					ss="7";
+					payid="7";
 					break;
 				case "7":
-					ss="5";
+					payid="5";
 					break;
 				case "8":
 					break;
@@ -90,10 +90,10 @@ public class AndroidMobileHelper {
 					break;
 			}
 			
-			UtilsShare.GetUtils().yidongReturnMsg(ss,money);
+			UtilsShare.GetUtils().yidongReturnMsg(payid,money);
 			
-			string tt=GetUrl(System.Convert.ToString(fuckNum),System.Convert.ToString(itemID),"tvmobile","TRADE_SUCCESS","orderno");
-			string url=HttpNetwork.payResultUrl+tt+"&sign="+Md5.Encode(tt+Md5.key);
+			string requires=GetUrl(System.Convert.ToString(fuckNum),System.Convert.ToString(itemID),"tvmobile","TRADE_SUCCESS","orderno");
+			string url=HttpNetwork.payResultUrl+requires+"&sign="+Md5.Encode(requires+Md5.key);
 		    HttpNetwork.GetIns().HttpGet(url,new HttpNetwork.OnGetRespone(CallBack));	
 			break;
 		case "faile":

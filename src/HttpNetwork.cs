@@ -61,8 +61,7 @@ public class HttpNetwork : MonoBehaviour {
 			}
 			
 			if(www.isDone && www.progress==1 && !string.IsNullOrEmpty(www.text)){
-				string str_response=www.text;
-				GetCallBack(str_response);
+				GetCallBack(www.text);
 				break;
 			}
 			
@@ -90,8 +89,7 @@ public class HttpNetwork : MonoBehaviour {
 			}
 			
 			if(www.isDone && www.progress==1 && !string.IsNullOrEmpty(www.text)){
-				byte[] data=www.bytes;
-				PostCallBack(data);
+				PostCallBack(www.bytes);
 				break;
 			}
 			

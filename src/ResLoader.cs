@@ -12,7 +12,7 @@ public class ResLoader  {
 	private AssetBundleCreateRequest abcr;
 	public AssetBundle theAssetBundle;
 	public bool done;//回调已交出，ResManager 不再更新它
-	private volatile bool b;//读完文件后置位，由主线程 tUpdate 创建 bundle
+	private volatile bool bReadDone;//读完文件后置位，由主线程 tUpdate 创建 bundle
 	private int readTotal;
 	
 	private ResManager.CallBack func;
@@ -27,7 +27,7 @@ public class ResLoader  {
 	}
 		
 	public void tUpdate(){
-		if(!b)return;
+		if(!bReadDone)return;
 		
 		if(abcr==null){
 			abcr=AssetBundle.CreateFromMemory(bytes);
@@ -42,7 +42,7 @@ public class ResLoader  {
 		
 		if((abcr!=null)&&abcr.isDone){
 			Debug.Log(string.Format("[loader]----"));
-			b=false;
+			bReadDone=false;
 			ReturnObject();
 			return;
 		}
@@ -78,7 +78,7 @@ public class ResLoader  {
 			
 			Debug.Log(string.Format("[loader]----readLength:{0}  bytes.len:{1}",readTotal,bytes.Length));
 			
-			b=true;
+			bReadDone=true;
 			return;
 		}
 		fs.BeginRead(bytes, readTotal, bytes.Length-readTotal, new AsyncCallback(OnReadFileOK), fs);		

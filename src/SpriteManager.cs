@@ -80,8 +80,7 @@ public class SpriteManager : MonoBehaviour{
 	public void Del(int id){
 		if(spriteDic.ContainsKey(id)){
 			spriteDic[id].Clear();
-			TSprite t=spriteDic[id];
-			spriteList.Remove(t);
+			spriteList.Remove(spriteDic[id]);
 			
 			spriteDic.Remove(id);
 		}
@@ -102,7 +101,7 @@ public class SpriteManager : MonoBehaviour{
 	}
 	
 	public void tUpdate(){
-		if(!GameState.GetIns().IsCurState(19))return;
+		if(!GameState.GetIns().IsCurState(GameState.GS_PLAYING))return;
 		
 		for(int i=0;i<spriteList.Count;i++){
 			spriteList[i].tUpdate();

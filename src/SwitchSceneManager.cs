@@ -189,7 +189,7 @@ public class  SwitchSceneManager : MonoBehaviour{
 		if(GetLoadPercent()>=100){
 			if(LoadingState==LOADING_SCENE_DONG){
 
-				GameState.GetIns().SwitchState(17);
+				GameState.GetIns().SwitchState(GameState.GS_GETREADY);
 			}
 			else if(LoadingState==LOADING_UNLOAD_SCENE){
 				GameState.GetIns().SwitchState(GameState.GS_GAME_MENU);

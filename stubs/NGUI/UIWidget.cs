@@ -46,9 +46,10 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public void SetGaodaSelect()
+    public bool isSelected
     {
-        selected = true;
+        get { return selected; }
+        set { selected = value; }
     }
 
     void Update()

@@ -59,12 +59,12 @@ public class CameraManager : MonoBehaviour {
 		
 		if(SelfAdaption)
 		{	
-			float obtainWidth = (screenWidth/screenHeight);
-			float obtainSceenWidth = MainCamera.orthographicSize *2 *obtainWidth;
+			float screenRatio = (screenWidth/screenHeight);
+			float camViewWidth = MainCamera.orthographicSize *2 *screenRatio;
 			
-			if(obtainSceenWidth < DefaultScreenWidth)
+			if(camViewWidth < DefaultScreenWidth)
 			{
-				MainCamera.orthographicSize = DefaultScreenWidth/(2*obtainWidth);
+				MainCamera.orthographicSize = DefaultScreenWidth/(2*screenRatio);
 			}
 		}
 		

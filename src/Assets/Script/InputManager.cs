@@ -96,8 +96,8 @@ public class InputManager : MonoBehaviour
                 if (Input.GetKeyDown(KeyCode.JoystickButton0))
                     return true;
 
-                int obtainKeyPress = keyDownCode & key;
-                if (obtainKeyPress > 0)
+                int pressCode = keyDownCode & key;
+                if (pressCode > 0)
                     return true;
 
                 return false;
@@ -132,8 +132,8 @@ public class InputManager : MonoBehaviour
                 if (Input.GetKeyUp(KeyCode.JoystickButton0))
                     return true;
 
-                int obtainKeyPress = keyUpCode & key;
-                if (obtainKeyPress > 0)
+                int pressCode = keyUpCode & key;
+                if (pressCode > 0)
                     return true;
 
 				return false;

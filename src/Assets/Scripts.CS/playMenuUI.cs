@@ -137,7 +137,7 @@ public class playMenuUI : MonoBehaviour
             }
         }
         
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             if (InputManager.GetIns().KeyUp(InputManager.LEFT))
             {
@@ -161,7 +161,7 @@ public class playMenuUI : MonoBehaviour
     }
     public void OnClickReturn()
     {
-        if (UtilsShare.GetUtils().utilsState == 2)
+        if (UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             //退出游戏
             UtilsShare.GetUtils().setPopTitle("是否要退出游戏", 2);
@@ -170,7 +170,7 @@ public class playMenuUI : MonoBehaviour
 
     public void OnClickShop()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             gameObject.SetActive(false);
@@ -180,7 +180,7 @@ public class playMenuUI : MonoBehaviour
     }
     public void OnColliderEndlessPatternButt()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             UtilsShare.GetUtils().setPopTitle("功能未开启", 1);
@@ -189,7 +189,7 @@ public class playMenuUI : MonoBehaviour
 
     public void OnColliderEndlessMusic()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             GameState.GetIns().SwitchState(GameState.GS_MUSIC_MENU);
@@ -198,7 +198,7 @@ public class playMenuUI : MonoBehaviour
 
     public void OnColliderEndlessGonggao()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             UtilsShare.GetUtils().setPopTitle("功能未开启", 1);
@@ -207,7 +207,7 @@ public class playMenuUI : MonoBehaviour
 
     public void OnColliderEndlesschoujiang()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             GameState.GetIns().SwitchState(GameState.GS_DUIHUSN_MENU);
@@ -215,7 +215,7 @@ public class playMenuUI : MonoBehaviour
     }
     public void OnColliderPlayGameButt()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == 2)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState == GameState.GS_GAME_MENU)
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio);
             gameObject.SetActive(false);

@@ -68,7 +68,7 @@ public class popWidgetCS : MonoBehaviour
 	                pop_right_butt_text[2].SetActive(false);
 		                
 					break;
-				case 3:
+				case Macros.GAMEPOPTXT_BUYROLE:
                     if (UtilsShare.GetUtils().is_yidongSDK)
                     {
                         pop_right_butt_text[0].GetComponent<UILabel>().text = "解锁([ffea00]8元[-])";
@@ -117,7 +117,7 @@ public class popWidgetCS : MonoBehaviour
     //左边的按钮 
     public void OnClickLeftButt()
     {
-        if (UtilsShare.GetUtils().utilsState != 10)
+        if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu)
         {
             gameObject.SetActive(false);
             UtilsShare.GetUtils().is_pop_title = false;
@@ -125,7 +125,7 @@ public class popWidgetCS : MonoBehaviour
             {
                 case 4:
                 case 5:
-                    GameState.GetIns().SwitchState(19);
+                    GameState.GetIns().SwitchState(GameState.GS_PLAYING);
                     break;
             }
         }
@@ -134,7 +134,7 @@ public class popWidgetCS : MonoBehaviour
     {
         switch (_id)
         {
-            case 3:
+            case Macros.GAMEPOPTXT_BUYROLE:
                 string temp_string = "hero_role_" + UtilsShare.GetUtils().hero_role_id;
                 UtilsShare.GetUtils().setIntSave(temp_string, 1);
                 UtilsShare.GetUtils().addChoiceBuff();
@@ -151,12 +151,12 @@ public class popWidgetCS : MonoBehaviour
                 }
                 temp_int1 += 3;
                 UtilsShare.GetUtils().setIntSave(temp_string1, temp_int1);
-                if (UtilsShare.GetUtils().utilsState == 10 || UtilsShare.GetUtils().utilsState == 21)
+                if (UtilsShare.GetUtils().utilsState == GameState.GS_Loading_Buy_Menu || UtilsShare.GetUtils().utilsState == GameState.GS_GAMEBUY)
                 {
                     //在结束页面里面弹出商店以后才能跳过去
                     if (!UtilsShare.GetUtils().is_pop_title)
                     {
-                        GameState.GetIns().SwitchState(19);
+                        GameState.GetIns().SwitchState(GameState.GS_PLAYING);
                     }
                     else
                     {
@@ -175,12 +175,12 @@ public class popWidgetCS : MonoBehaviour
                 }
                 temp_int2 += 3;
                 UtilsShare.GetUtils().setIntSave(temp_string2, temp_int2);
-                if (UtilsShare.GetUtils().utilsState == 10 || UtilsShare.GetUtils().utilsState == 21)
+                if (UtilsShare.GetUtils().utilsState == GameState.GS_Loading_Buy_Menu || UtilsShare.GetUtils().utilsState == GameState.GS_GAMEBUY)
                 {
                     //在结束页面里面弹出商店以后才能跳过去
                     if (!UtilsShare.GetUtils().is_pop_title)
                     {
-                            GameState.GetIns().SwitchState(19);
+                            GameState.GetIns().SwitchState(GameState.GS_PLAYING);
                     }
                     else
                     {
@@ -194,7 +194,7 @@ public class popWidgetCS : MonoBehaviour
     }
     public void OnClickRightButt()
     {
-        if (UtilsShare.GetUtils().utilsState != 10)
+        if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu)
         {
             switch (butt_cout_max)
             {
@@ -210,7 +210,7 @@ public class popWidgetCS : MonoBehaviour
                 case 5:
                         UtilsShare.GetUtils().shopBuySDK(6, "技能", butt_cout_max);
                     break;
-                case 3:
+                case Macros.GAMEPOPTXT_BUYROLE:
                     if (UtilsShare.GetUtils().is_yidongSDK)
                     {
                      
@@ -244,14 +244,14 @@ public class popWidgetCS : MonoBehaviour
     }
     public void OnClickOK()
     {
-        if (UtilsShare.GetUtils().utilsState != 10)
+        if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu)
         {
             gameObject.SetActive(false);
             UtilsShare.GetUtils().is_pop_title = false;
             //这种情况基本上都是大招用完了
-            if(UtilsShare.GetUtils().utilsState == 21 && is_GS_PLAYING)
+            if(UtilsShare.GetUtils().utilsState == GameState.GS_GAMEBUY && is_GS_PLAYING)
             {
-                GameState.GetIns().SwitchState(19);
+                GameState.GetIns().SwitchState(GameState.GS_PLAYING);
                 is_GS_PLAYING = false;
             }
             else
@@ -264,14 +264,14 @@ public class popWidgetCS : MonoBehaviour
             //失败后购买 返回的时候马上回到游戏状态
             if (is_GS_PLAYING)
             {
-                GameState.GetIns().SwitchState(19);
+                GameState.GetIns().SwitchState(GameState.GS_PLAYING);
                 is_GS_PLAYING = false;
             }
         }
     }
 	void Update()
 	{
-        if (UtilsShare.GetUtils().utilsState != 10)
+        if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu)
         {
             if (InputManager.GetIns().KeyUp(InputManager.ENTER))
             {

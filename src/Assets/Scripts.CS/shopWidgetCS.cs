@@ -56,14 +56,14 @@ public class shopWidgetCS : MonoBehaviour
                 shopGoldBuyLabelList[i * 3 + 1].text = temp_id_string[3];
             }
             shopGoldBuyLabelList[i * 3 + 2].text = temp_id_string[0];
-            addGoldNumber[i] = int.Parse(temp_id_string[1].ToString());
+            addGoldNumber[i] = int.Parse(temp_id_string[1]);
             if(i == 0)
             {
                 buymoneyNumber[i] = 2;
             }
             else
             {
-                buymoneyNumber[i] = int.Parse(temp_id_string[0].ToString());
+                buymoneyNumber[i] = int.Parse(temp_id_string[0]);
             }
         }
     }
@@ -173,7 +173,6 @@ public class shopWidgetCS : MonoBehaviour
 			switch (shop_state)
             {
                 case ShopBuyState.Shop_Gold:
-                int tempMoney = buymoneyNumber[gold_id];
                 UtilsShare.GetUtils().shopBuySDK(buymoneyNumber[gold_id], "金币", gold_id);
                     break;
                 case ShopBuyState.Shop_Prop:
@@ -296,7 +295,7 @@ public class shopWidgetCS : MonoBehaviour
     
     public void OnClickButtEnder(string _id_string)
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState != 10)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu)
         {
             is_top = false;
         switch (_id_string)
@@ -354,7 +353,7 @@ public class shopWidgetCS : MonoBehaviour
 
 	void Update()
 	{
-        if (UtilsShare.GetUtils().utilsState != 10 && ! UtilsShare.GetUtils().is_pop_title)
+        if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu && ! UtilsShare.GetUtils().is_pop_title)
         {
             if (InputManager.GetIns().KeyUp(InputManager.ENTER))
             {
@@ -464,7 +463,7 @@ public class shopWidgetCS : MonoBehaviour
 	}
     public void OnClickReturn()
     {
-        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState != 10)
+        if (!UtilsShare.GetUtils().is_pop_title && UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu)
         {
             if (UtilsShare.GetUtils().utilsState == GameState.GS_RESURRECTION)
             {

@@ -8,8 +8,8 @@ public class Bullet : TSprite
 	public const byte SHOOTING = 2;
 	public const byte AFTER_SHOOT = 3;
 	public const byte RECYCLE = 4;
-	private byte curState = 0;
-	private byte preState = 0;
+	private byte curState = IDLE;
+	private byte preState = IDLE;
     /************************************************************状态****************************************************/
 	public Transform BulletRootTrm = null;
 	public Transform BulletModleTrm = null;

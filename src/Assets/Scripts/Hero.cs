@@ -215,7 +215,7 @@ public class Hero :TSprite {
 	public void UseBomb(){
 		
 		/// 添加炸弹效果皮套
-		SceneSpriteManager.GetIns().AddSpr2Scene(10,1.6f,Vector3.zero);
+		SceneSpriteManager.GetIns().AddSpr2Scene(SceneSpriteManager.RES_INFO_BOMB,1.6f,Vector3.zero);
 		
 		// 延迟0.6秒 设置炸弹功能的生效
 		Invoke("Bomb", 0.6f);

@@ -46,14 +46,14 @@ public class HeroFactory {
 		// 内容会发生变化 
 		rootComp.heroCloneTrm = heroClone.transform;
 		// 添加 自己身体
-		GameObject bodyGò = GameObject.Find("hero/hero/shenti");
-		rootComp.bodyTrm = bodyGò.transform;
+		GameObject bodyGO = GameObject.Find("hero/hero/shenti");
+		rootComp.bodyTrm = bodyGO.transform;
 		// 添加特效节点
 		GameObject effGO = GameObject.Find("hero/hero/eff");
 		rootComp.effTrm = effGO.transform;
 		// 添加蹦出泡泡
 		GameObject bubblesGO = GameObject.Find("hero/hero/eff/Bubbles");
-		bubblesGO.renderer.sortingLayerID = 6;
+		bubblesGO.renderer.sortingLayerID = SortLayerEnum.SORTLAYER_PLAYER;
 		bubblesGO.renderer.sortingOrder = 6;
 		rootComp.bubblesTrm = bubblesGO.transform;
 		

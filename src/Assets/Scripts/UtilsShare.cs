@@ -277,7 +277,7 @@ public class UtilsShare : MonoBehaviour {
 		if (_loop)
 		{
 			musicBackgroundAudio.clip = _name;
-			if (utilsState == 23 || utilsState == 24)
+			if (utilsState == GameState.GS_SUCCESS || utilsState == GameState.GS_GAMEOVER)
 			{
 				musicBackgroundAudio.loop = false;
 			}
@@ -321,7 +321,7 @@ public class UtilsShare : MonoBehaviour {
 		if (is_Jump_state)
 		{
 			is_Jump_state = false;
-			if (utilsState == 23)
+			if (utilsState == GameState.GS_SUCCESS)
 			{
 				gameWinWidget.SetActive(false);
 				gameUIWidget.SetActive(false);
@@ -334,18 +334,18 @@ public class UtilsShare : MonoBehaviour {
 			{
 				oldUtilsState = utilsState;
 				//返回上一个界面/
-				if (oldUtilsState == 4)
+				if (oldUtilsState == GameState.GS_ATTRIBUTEUPGRADE)
 				{
 					AttibuteUpgradeWidget.SetActive(false);
 					shopMenuWidget.GetComponent<shopWidgetCS>().setTopId(0);
 				}
-				else if (oldUtilsState == 6)
+				else if (oldUtilsState == GameState.GS_GAME_MAPS)
 				{
 					loadingWidget.SetActive(false);
 					mapUIWidget.SetActive(false);
 					shopMenuWidget.GetComponent<shopWidgetCS>().setTopId(1);
 				}
-				else if (oldUtilsState == 3)
+				else if (oldUtilsState == GameState.GS_ROLE_SELECT)
 				{
 					choiceRoleUIWidget.SetActive(false);
 					shopMenuWidget.GetComponent<shopWidgetCS>().setTopId(0);
@@ -394,8 +394,8 @@ public class UtilsShare : MonoBehaviour {
 		int hero_role_base_hp = int.Parse(one_life_strings[2]);//生命
 
 		string hp_ap_txt = heroHpApUpgrade[heroAttributeID[hero_role_id][1] - 1];//_HeroHpApUpgrade_.txt
-		string[] nn__strings = hp_ap_txt.Split(',');
-		int sum_hp = int.Parse(nn__strings[2]);
+		string[] hp_strings = hp_ap_txt.Split(',');
+		int sum_hp = int.Parse(hp_strings[2]);
 		//角色生命属性=生命升级+雷达生命升级
 		int my_hp = hero_role_base_hp + sum_hp;
 		int my_child_hp = my_hp / 100;//100为一颗心
@@ -407,8 +407,8 @@ public class UtilsShare : MonoBehaviour {
 
 		int hero_role_attack = int.Parse(one_life_strings[3]);//攻击
 		string attach_txt = heroHpApUpgrade[heroAttributeID[hero_role_id][2] - 1];//_HeroHpApUpgrade_.txt
-		string[] nn_strings = attach_txt.Split(',');
-		int sum_attack = int.Parse(nn_strings[3]);
+		string[] ap_strings = attach_txt.Split(',');
+		int sum_attack = int.Parse(ap_strings[3]);
 		my_ap_cout = hero_role_attack + sum_attack;
 
 		int role_power = int.Parse(one_life_strings[4]);//体力
@@ -499,10 +499,10 @@ public class UtilsShare : MonoBehaviour {
 				}
 			}
 		}
-		if (utilsState != 10)
+		if (utilsState != GameState.GS_Loading_Buy_Menu)
 		{
 			oldBuyUtilsState = utilsState;
-			GameState.GetIns().SwitchState(10);
+			GameState.GetIns().SwitchState(GameState.GS_Loading_Buy_Menu);
 		}
 	}
 
@@ -594,7 +594,7 @@ public class UtilsShare : MonoBehaviour {
 						}
 						else
 						{
-							temp_time_str = (long)long.Parse(sessionIDStringsTimes[i].ToString());
+							temp_time_str = long.Parse(sessionIDStringsTimes[i]);
 						}
 						temp_time_long = temp_time_long - temp_time_str;
 
@@ -612,7 +612,7 @@ public class UtilsShare : MonoBehaviour {
 							if (temp_time_long >= 180000)
 							{
 								is_buy_ssid_lunxun = false;
-								if (utilsState == 10)
+								if (utilsState == GameState.GS_Loading_Buy_Menu)
 								{
 									GameState.GetIns().SwitchState(oldBuyUtilsState);
 								}
@@ -624,7 +624,7 @@ public class UtilsShare : MonoBehaviour {
 							if (temp_time_long >= 180000)
 							{
 								is_buy_ssid_lunxun = false;
-								if (utilsState == 10)
+								if (utilsState == GameState.GS_Loading_Buy_Menu)
 								{
 									GameState.GetIns().SwitchState(oldBuyUtilsState);
 								}
@@ -677,7 +677,7 @@ public class UtilsShare : MonoBehaviour {
 					ids_sessionId = ids_sessionId.Replace(time_str2, string.Empty).Replace(time_str3, string.Empty).Replace(_ssid, string.Empty);
 
 					is_buy_ssid_lunxun = false;
-					if (utilsState == 10)
+					if (utilsState == GameState.GS_Loading_Buy_Menu)
 					{
 						GameState.GetIns().SwitchState(oldBuyUtilsState);
 					}
@@ -730,14 +730,14 @@ public class UtilsShare : MonoBehaviour {
 				}
 				break;
 			case 2:
-				if (utilsState != 19)
+				if (utilsState != GameState.GS_PLAYING)
 				{
 					string titlepay_name = "付费成功，人物已解锁";
 					setPopTitle(titlepay_name, 1);
 				}
 				break;
 			case 3:
-				if (utilsState != 19)
+				if (utilsState != GameState.GS_PLAYING)
 				{
 					if (_cout == 4)
 					{
@@ -755,24 +755,24 @@ public class UtilsShare : MonoBehaviour {
 		//页面刷新金币数量
 		if (utilsState <= 10)
 		{
-			if (utilsState == 10)
+			if (utilsState == GameState.GS_Loading_Buy_Menu)
 			{
-				if (oldBuyUtilsState < 10 && oldBuyUtilsState != 3)
+				if (oldBuyUtilsState < 10 && oldBuyUtilsState != GameState.GS_ROLE_SELECT)
 				{
 					shopMenuWidget.GetComponent<shopWidgetCS>().shopRefresh();
 				}
-				else if (oldBuyUtilsState == 25)
+				else if (oldBuyUtilsState == GameState.GS_RESURRECTION)
 				{
 					pauseWidget.GetComponent<pauseWidgetCS>().setTitleState(TitleState.resurrectionState);
 					shopMenuWidget.GetComponent<shopWidgetCS>().shopRefresh();
 				}
 			}
-			else if (utilsState != 3)
+			else if (utilsState != GameState.GS_ROLE_SELECT)
 			{
 				shopMenuWidget.GetComponent<shopWidgetCS>().shopRefresh();
 			}
 		}
-		else if (utilsState == 25)
+		else if (utilsState == GameState.GS_RESURRECTION)
 		{
 			shopMenuWidget.GetComponent<shopWidgetCS>().shopRefresh();
 			pauseWidget.GetComponent<pauseWidgetCS>().setTitleState(TitleState.resurrectionState);
@@ -788,7 +788,7 @@ public class UtilsShare : MonoBehaviour {
 			CancelInvoke("gameBuySessionIDList");
 		}
 
-		int return_msg = int.Parse(_msg.ToString());
+		int return_msg = int.Parse(_msg);
 		if (return_msg < 100)
 		{
 			buyAddGoldAndProp(0, return_msg);
@@ -863,7 +863,7 @@ public class UtilsShare : MonoBehaviour {
 	//关闭加载界面
 	public void setCloseLoadingBuy()
 	{
-		if (utilsState == 10)
+		if (utilsState == GameState.GS_Loading_Buy_Menu)
 		{
 			GameState.GetIns().SwitchState(oldBuyUtilsState);
 		}
@@ -875,7 +875,6 @@ public class UtilsShare : MonoBehaviour {
 	{
 		xs_buy_order = "";
 		xs_buy_order += _order_id;
-		string _xs_url_strings = "" + _xs_url;
 	}
 
 	//gaoda
@@ -912,13 +911,13 @@ public class UtilsShare : MonoBehaviour {
 	public void shopBuySDK(int num, string _key_name, int _key_id)
 	{
 		oldBuyUtilsState = utilsState;
-		GameState.GetIns().SwitchState(10);
+		GameState.GetIns().SwitchState(GameState.GS_Loading_Buy_Menu);
 
 		long l_time = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 		string l_time_str = "" + l_time;
 
 		string msg = string.Empty;
-		string hg = getStringSave("data");
+		string uuid_str = getStringSave("data");
 		switch (_key_name)
 		{
 			case "金币":
@@ -934,7 +933,7 @@ public class UtilsShare : MonoBehaviour {
 				break;
 		}
 		msg = "" + _key_id;
-		AndroidHelper.GetIns().Pay(hg, num * 100, l_time_str, msg);//android支付
+		AndroidHelper.GetIns().Pay(uuid_str, num * 100, l_time_str, msg);//android支付
 	}
 	////离开停止音乐播放/
 	public void StopAudio()
@@ -976,10 +975,10 @@ public class UtilsShare : MonoBehaviour {
 	//初始化/
 	void Start()
 	{
-		int hh_first=getIntSave("gaoda_save");
+		int gaoda_save=getIntSave("gaoda_save");
 		gaoda_mac_id = getStringSave("gaoda_mac");
 		//用于第一次初始化本地道具时赋值/
-		if (hh_first != 1)
+		if (gaoda_save != 1)
 		{
 			string _prop_key = "addPropNumber1";
 			int tempNumber = getIntSave(_prop_key);
@@ -1052,14 +1051,14 @@ public class UtilsShare : MonoBehaviour {
 		{
 			//判断恢复体力的时间
 			string _power_time_key = "last_Time_cout";
-			string power_time_gg = getStringSave(_power_time_key);
-			if (power_time_gg == string.Empty)
+			string power_time_str = getStringSave(_power_time_key);
+			if (power_time_str == string.Empty)
 			{
 				last_Time_cout = 0;
 			}
 			else
 			{
-				long last_time = long.Parse(power_time_gg);
+				long last_time = long.Parse(power_time_str);
 				long c_time = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 				last_time = c_time - last_time;
 
@@ -1098,37 +1097,37 @@ public class UtilsShare : MonoBehaviour {
 		for (int i = 0; i < 3; i++)
 		{
 			heroAttributeID[i] = new int[3];
-			string gg = "heroAttribute_" + (i) + "_level";
-			heroAttributeID[i][0] = getIntSave(gg);
+			string attr_key = "heroAttribute_" + (i) + "_level";
+			heroAttributeID[i][0] = getIntSave(attr_key);
 			if (heroAttributeID[i][0] < 1)
 			{
 				heroAttributeID[i][0] = 1;
-				setIntSave(gg, 1);
+				setIntSave(attr_key, 1);
 			}
-			gg = "heroAttribute_" + (i) + "_hp";
-			heroAttributeID[i][1] = getIntSave(gg);
+			attr_key = "heroAttribute_" + (i) + "_hp";
+			heroAttributeID[i][1] = getIntSave(attr_key);
 			if (heroAttributeID[i][1] < 1)
 			{
 				heroAttributeID[i][1] = 1;
-				setIntSave(gg, 1);
+				setIntSave(attr_key, 1);
 			}
-			gg = "heroAttribute_" + (i) + "_ap";
-			heroAttributeID[i][2] = getIntSave(gg);
+			attr_key = "heroAttribute_" + (i) + "_ap";
+			heroAttributeID[i][2] = getIntSave(attr_key);
 			if (heroAttributeID[i][2] < 1)
 			{
 				heroAttributeID[i][2] = 1;
-				setIntSave(gg, 1);
+				setIntSave(attr_key, 1);
 			}
 		}
 		//读取属性升级表等级/
 		for (int i = 0; i < attributeUpgradeID.Length; i++)
 		{
-			string _gg = "attributeUpgradeID" + (i);
-			attributeUpgradeID[i] = getIntSave(_gg);
+			string _upgrade_key = "attributeUpgradeID" + (i);
+			attributeUpgradeID[i] = getIntSave(_upgrade_key);
 			if (attributeUpgradeID[i] < 1)
 			{
 				attributeUpgradeID[i] = 1;
-				setIntSave(_gg, 1);
+				setIntSave(_upgrade_key, 1);
 			}
 		}
 		//历史订单-id管理
@@ -1149,54 +1148,54 @@ public class UtilsShare : MonoBehaviour {
 	public
 	void getInputPopMsg(string _gold, string _prop1, string _prop2, string _prop3, string _prop4, string _prop5)
 	{
-		int hh_g = int.Parse(_gold);
-		int hh_m1 = int.Parse(_prop1);
-		int hh_m2 = int.Parse(_prop2);
-		int hh_m3 = int.Parse(_prop3);
-		int hh_m4 = int.Parse(_prop4);
-		int hh_m5 = int.Parse(_prop5);
-		string l_time_str = "成功兑换，获得";
-		if (hh_g > 0)
+		int gold_num = int.Parse(_gold);
+		int prop_num1 = int.Parse(_prop1);
+		int prop_num2 = int.Parse(_prop2);
+		int prop_num3 = int.Parse(_prop3);
+		int prop_num4 = int.Parse(_prop4);
+		int prop_num5 = int.Parse(_prop5);
+		string pop_title_str = "成功兑换，获得";
+		if (gold_num > 0)
 		{
 			string _coinNum_key = "CoinNum";
 			GameCounter.GetIns().CoinNum = getIntSave(_coinNum_key);
-			GameCounter.GetIns().CoinNum += hh_g;
+			GameCounter.GetIns().CoinNum += gold_num;
 			setIntSave(_coinNum_key, GameCounter.GetIns().CoinNum);
-			l_time_str = l_time_str + hh_g + "个金币";
+			pop_title_str = pop_title_str + gold_num + "个金币";
 		}
-		if (hh_m1 > 0)
+		if (prop_num1 > 0)
 		{
 			string _prop_key = "addPropNumber0";
 			int tempNumber = getIntSave(_prop_key);
-			tempNumber += hh_m1;
+			tempNumber += prop_num1;
 			setIntSave(_prop_key, tempNumber);
-			l_time_str = l_time_str + hh_m1 + "个急速";
+			pop_title_str = pop_title_str + prop_num1 + "个急速";
 		}
-		if (hh_m2 > 0)
+		if (prop_num2 > 0)
 		{
 			string _prop_key = "addPropNumber1";
 			int tempNumber = getIntSave(_prop_key);
-			tempNumber += hh_m2;
+			tempNumber += prop_num2;
 			setIntSave(_prop_key, tempNumber);
-			l_time_str = l_time_str + hh_m2 + "个重生";
+			pop_title_str = pop_title_str + prop_num2 + "个重生";
 		}
-		if (hh_m3 > 0)
+		if (prop_num3 > 0)
 		{
 			string _prop_key = "addPropNumber2";
 			int tempNumber = getIntSave(_prop_key);
-			tempNumber += hh_m3;
+			tempNumber += prop_num3;
 			setIntSave(_prop_key, tempNumber);
-			l_time_str = l_time_str + hh_m3 + "个核弹";
+			pop_title_str = pop_title_str + prop_num3 + "个核弹";
 		}
-		if (hh_m4 > 0)
+		if (prop_num4 > 0)
 		{
 			if (my_power_cout < my_power_max)
 			{
-				addPowerNum(hh_m4);
+				addPowerNum(prop_num4);
 			}
-			l_time_str = l_time_str + hh_m4 + "点体力";
+			pop_title_str = pop_title_str + prop_num4 + "点体力";
 		}
-		setPopTitle(l_time_str, 1);
+		setPopTitle(pop_title_str, 1);
 	}
 	//地图中获取奖励，输入间隔数，_id id不包含星星数量0
 	public void getAccomplishTasks(int _id)
@@ -1350,29 +1349,29 @@ public class UtilsShare : MonoBehaviour {
 				break;
 			case 1://death check
 				break;
-			case 9://加载界面
+			case GameState.GS_CCOSSPOP_MENU://加载界面
 				ccossWidget.SetActive(true);
 				break;
-			case 2://主界面/
+			case GameState.GS_GAME_MENU://主界面/
 				playMenuUIWidget.SetActive(true);
 				topAttributeTitleWidget.SetActive(false);
 				topAttributeTitleWidget.GetComponent<topAttributeTitleCS>().init();
 				playAudio(menuBackgroundAudio, true);
 				break;
-			case 3://选择界面
+			case GameState.GS_ROLE_SELECT://选择界面
 				choiceRoleUIWidget.SetActive(true);
 				choiceRoleUIWidget.GetComponent<choiceRoleUiCS>().setSynopsis();
 				topAttributeTitleWidget.SetActive(true);
 				topAttributeTitleWidget.GetComponent<topAttributeTitleCS>().isShowPower();
 				break;
-			case 5://商店
+			case GameState.GS_SHOP_MENU://商店
 				shopMenuWidget.SetActive(true);
 				shopMenuWidget.GetComponent<shopWidgetCS>().init();
 				topAttributeTitleWidget.SetActive(true);
 				topAttributeTitleWidget.GetComponent<topAttributeTitleCS>().isShowPower();
 				shopMenuWidget.GetComponent<shopWidgetCS>().enabled=true;
 				break;
-			case 4://升级属性
+			case GameState.GS_ATTRIBUTEUPGRADE://升级属性
 				loadingWidget.SetActive(false);
 				AttibuteUpgradeWidget.SetActive(true);
 				AttibuteUpgradeWidget.GetComponent<attributeUpgradeCS>().setHeroAttribute();
@@ -1380,12 +1379,12 @@ public class UtilsShare : MonoBehaviour {
 				topAttributeTitleWidget.SetActive(true);
 				topAttributeTitleWidget.GetComponent<topAttributeTitleCS>().isShowPower();
 				break;
-			case 8:
+			case GameState.GS_DUIHUSN_MENU:
 				loadingWidget.SetActive(false);
 				duihuanWidget.SetActive(true);
 				duihuanWidget.GetComponent<inputPopWidgetCS>().init();
 				break;
-			case 16://Loading
+			case GameState.GS_SCENE_LOADING://Loading
 
 				topAttributeTitleWidget.SetActive(false);
 				StopAudio();
@@ -1393,7 +1392,7 @@ public class UtilsShare : MonoBehaviour {
 				loadingWidget.GetComponent<loadingWidgetCS>().randomTitleName();//随机图片加载/
 				getsAttributes();//读取属性/
 				break;
-			case 17://game run
+			case GameState.GS_GETREADY://game run
 				game_hero_over_number = 0;
 				game_hero_Resurrection_number = 0;
 				Resurrection_cout = 1;
@@ -1409,15 +1408,15 @@ public class UtilsShare : MonoBehaviour {
 				setIntSave(_chice_roleid_key, hero_role_id);
 				playAudio(gameRunBackgroundAudio, true);
 				break;
-			case 18://倒计时
+			case GameState.GS_COUNTDOWN://倒计时
 				CountDownNuberWidget.SetActive(true);
 				CountDownNuberWidget.GetComponent<countDownNumberCS>().init();
 				break;
-			case 20:
+			case GameState.GS_PAUSE:
 				pauseWidget.SetActive(true);
 				pauseWidget.GetComponent<pauseWidgetCS>().setTitleState(TitleState.pauseState);
 				break;
-			case 21:
+			case GameState.GS_GAMEBUY:
 				if (gameBuyID == 0)
 				{
 					setPopTitle("核弹不足，是否购买3个核弹", 4);
@@ -1427,17 +1426,17 @@ public class UtilsShare : MonoBehaviour {
 					setPopTitle("急速不足，是否购买3个急速", 5);
 				}
 				break;
-			case 25:
+			case GameState.GS_RESURRECTION:
 				game_hero_over_number++;
 				pauseWidget.SetActive(true);
 				pauseWidget.GetComponent<pauseWidgetCS>().setTitleState(TitleState.resurrectionState);//复活/
 				break;
-			case 7://返回主界面/
+			case GameState.GS_MUSIC_MENU://返回主界面/
 				playMenuUIWidget.SetActive(true);
 				topAttributeTitleWidget.SetActive(false);
 				musicWidget.SetActive(true);
 				break;
-			case 23://success
+			case GameState.GS_SUCCESS://success
 				gameWinWidget.SetActive(true);
 				gameWinWidget.GetComponent<gameWinWidgetCS>().init(true);
 				int _open_check_point = getIntSave("input_checkPoint_id");
@@ -1448,14 +1447,14 @@ public class UtilsShare : MonoBehaviour {
 				}
 				playAudio(gameWinBackgroundAudio, true);
 				break;
-			case 24://fail
+			case GameState.GS_GAMEOVER://fail
 				gameWinWidget.SetActive(true);
 				gameWinWidget.GetComponent<gameWinWidgetCS>().init(false);
 				string _coinNum_key = "CoinNum";
 				setIntSave(_coinNum_key, GameCounter.GetIns().CoinNum);
 				playAudio(gameOverBackgroundAudio, true);
 				break;
-			case 6://选择关卡
+			case GameState.GS_GAME_MAPS://选择关卡
 				
 				getHeroHP();//获取生命值/
 				loadingWidget.SetActive(false);
@@ -1467,7 +1466,7 @@ public class UtilsShare : MonoBehaviour {
 				topAttributeTitleWidget.GetComponent<topAttributeTitleCS>().isShowPower();
 				mapUIWidget.GetComponent<mapuiWidgetCs>().is_butt_next = false;
 				break;
-			case 10://等待购买界面/
+			case GameState.GS_Loading_Buy_Menu://等待购买界面/
 				buyLoadingWidget.SetActive(true);
 				break;
 		}
@@ -1484,32 +1483,32 @@ public class UtilsShare : MonoBehaviour {
 	//linenumber>0,读取固定行数信息
 	public string getPathDataString(string _name,int linenumber=-1)
 	{
-		string one_life_txt= getPathString(_name);
-		string getp_test=string.Empty;
+		string path_str= getPathString(_name);
+		string file_text=string.Empty;
 		if (linenumber == -1)
 		{
-			getp_test = FileHelper.ReadBytesFromFile(one_life_txt, 0);
-			if (getp_test == null)
+			file_text = FileHelper.ReadBytesFromFile(path_str, 0);
+			if (file_text == null)
 			{
-				Log.e(string.Format("error！！ 获取文本:{0}失败", one_life_txt));
+				Log.e(string.Format("error！！ 获取文本:{0}失败", path_str));
 				return string.Empty;
 			}
 		}
 		else
 		{
-			getp_test=readFileNum(_name,linenumber); 
+			file_text=readFileNum(_name,linenumber); 
 		}
-		return getp_test;
+		return file_text;
 	}
 
 	//读取本地文件/
 	public string[] readFileStrings(string _name)
 	{
-		string one_life_txt= getPathString(_name);
+		string path_str= getPathString(_name);
 		
-		var getp_test = FileHelper.ReadBytesFromFile(one_life_txt,0);
+		var file_text = FileHelper.ReadBytesFromFile(path_str,0);
 		//读取行/
-        string[] optStrs = System.Text.RegularExpressions.Regex.Split(getp_test, "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        string[] optStrs = System.Text.RegularExpressions.Regex.Split(file_text, "\r\n", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		return optStrs;
 	}
 	//从本地读取linenumber-行的数据/
@@ -1525,37 +1524,37 @@ public class UtilsShare : MonoBehaviour {
 	//ueser test用于保存文件，只适应输入文档用于配置文件
 	public void setFileLinenumberStr(string _name, int linenumber, string _text)
 	{
-		string ll = getPathString(_name);
+		string path = getPathString(_name);
 
-		if (!File.Exists(ll))
+		if (!File.Exists(path))
 		{
-			File.WriteAllLines(ll, new string[] { _text });
+			File.WriteAllLines(path, new string[] { _text });
 		}
 		else
 		{
-			string[] TxtStrings = File.ReadAllLines(ll);
+			string[] TxtStrings = File.ReadAllLines(path);
 			if (linenumber > TxtStrings.Length)
 			{
 				if (TxtStrings.Length <= 0)
 				{
-					string[] gg = { _text };
-					File.WriteAllLines(ll, gg);
+					string[] new_lines = { _text };
+					File.WriteAllLines(path, new_lines);
 				}
 				else
 				{
-					string[] gg = new string[TxtStrings.Length + 1];
+					string[] new_lines = new string[TxtStrings.Length + 1];
 					for (int i = 0; i < TxtStrings.Length; i++)
 					{
-						gg[i] = TxtStrings[i];
+						new_lines[i] = TxtStrings[i];
 					}
-					gg[TxtStrings.Length] = _text;
-					File.WriteAllLines(ll, gg);
+					new_lines[TxtStrings.Length] = _text;
+					File.WriteAllLines(path, new_lines);
 				}
 			}
 			else
 			{
 				TxtStrings[linenumber - 1] = _text;
-				File.WriteAllLines(ll, TxtStrings);
+				File.WriteAllLines(path, TxtStrings);
 			}
 		}
 	}
@@ -1598,17 +1597,17 @@ public class UtilsShare : MonoBehaviour {
 		//用于判断体力槽是否需要刷新或者扣除体力。
 		if (my_power_cout < my_power_max)
 		{
-			float gg = Time.time - last_Time_cout;
-			if (gg > 1)
+			float pass_time = Time.time - last_Time_cout;
+			if (pass_time > 1)
 			{
-				int _g_m = (int)gg;
+				int pass_sec = (int)pass_time;
 				last_Time_cout = Time.time;
-				if ((power_time_m - _g_m) > 0)
+				if ((power_time_m - pass_sec) > 0)
 				{
-					power_time_m -= _g_m;
+					power_time_m -= pass_sec;
 					is_power = true;
 				}
-				else if ((power_time_m - _g_m) == 0)
+				else if ((power_time_m - pass_sec) == 0)
 				{
 					power_time_m = power_time_max;
 					my_power_cout++;
@@ -1620,12 +1619,12 @@ public class UtilsShare : MonoBehaviour {
 				}
 				else
 				{
-					_g_m = _g_m - power_time_m;
+					pass_sec = pass_sec - power_time_m;
 					my_power_cout++;//1点加回去，so-3599
 					power_time_m = power_time_max;
-					int _add_g_m = _g_m / power_time_max;
+					int add_power_num = pass_sec / power_time_max;
 
-					my_power_cout += _add_g_m;
+					my_power_cout += add_power_num;
 					//设置备份
 					if (my_power_cout > my_power_max)
 					{
@@ -1633,7 +1632,7 @@ public class UtilsShare : MonoBehaviour {
 					}
 					else
 					{
-						power_time_m -= (_g_m % power_time_max);
+						power_time_m -= (pass_sec % power_time_max);
 					}
 					long l_time = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 					setStringSave("last_Time_cout", "" + l_time);

@@ -174,9 +174,9 @@ public class choiceRoleUiCS : MonoBehaviour
 		if(!UtilsShare.GetUtils().is_pop_title)
 		{	
 			UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio,false);            
-			string synKey = "hero_role_" + UtilsShare.GetUtils().hero_role_id;
-			int idID = UtilsShare.GetUtils().getIntSave(synKey);
-			if(UtilsShare.GetUtils().hero_role_id==0  || idID > 0)
+			string roleKey = "hero_role_" + UtilsShare.GetUtils().hero_role_id;
+			int roleBought = UtilsShare.GetUtils().getIntSave(roleKey);
+			if(UtilsShare.GetUtils().hero_role_id==0  || roleBought > 0)
 			{
 				this.gameObject.SetActive(false);
 				GameState.GetIns().SwitchState(GameState.GS_ATTRIBUTEUPGRADE);
@@ -193,9 +193,9 @@ public class choiceRoleUiCS : MonoBehaviour
 		if(!UtilsShare.GetUtils().is_pop_title)
 		{			
 			UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio,false);            
-			string synKey = "hero_role_" + UtilsShare.GetUtils().hero_role_id;
-			int idID = UtilsShare.GetUtils().getIntSave(synKey);
-			if(UtilsShare.GetUtils().hero_role_id==0 || idID > 0)
+			string roleKey = "hero_role_" + UtilsShare.GetUtils().hero_role_id;
+			int roleBought = UtilsShare.GetUtils().getIntSave(roleKey);
+			if(UtilsShare.GetUtils().hero_role_id==0 || roleBought > 0)
 			{
 				this.gameObject.SetActive(false);
 				GameState.GetIns().SwitchState(GameState.GS_GAME_MAPS);

@@ -6,7 +6,7 @@ public class gameRunSkillButt : MonoBehaviour {
     public UISprite skill_foreground_sp;
     public UILabel skillNumberLabel;
 
-    private bool is_Skill_CanRelease = false;
+    private bool is_Skill_Cooling = false;
 
     private int skill_number = 0;
     private byte skill_id;
@@ -30,7 +30,7 @@ public class gameRunSkillButt : MonoBehaviour {
             this.setSkillTime((UtilsShare.GetUtils().my_FlyingShoes_cout + 10f));
         }
         skill_foreground_sp.fillAmount = 0;
-        is_Skill_CanRelease = false;
+        is_Skill_Cooling = false;
     }
 
     public void initSkill()
@@ -46,7 +46,7 @@ public class gameRunSkillButt : MonoBehaviour {
             this.setSkillNumber(UtilsShare.GetUtils().getIntSave(playerPrefsKey));
         }
         skill_foreground_sp.fillAmount = 0;
-        is_Skill_CanRelease = false;
+        is_Skill_Cooling = false;
     }
 
     void setSkillName(string _name)
@@ -71,18 +71,18 @@ public class gameRunSkillButt : MonoBehaviour {
     }
 
 	void Update () {
-        if (is_Skill_CanRelease)
+        if (is_Skill_Cooling)
         {
             skill_foreground_sp.fillAmount -= 1f / skill_time_num * Time.deltaTime;
             if (skill_foreground_sp.fillAmount <= 0.005f)
             {
                 skill_foreground_sp.fillAmount = 0;
-                is_Skill_CanRelease = false;
+                is_Skill_Cooling = false;
             }
         }
 
-        if (UtilsShare.GetUtils().utilsState == 21
-            || UtilsShare.GetUtils().utilsState == 25
+        if (UtilsShare.GetUtils().utilsState == GameState.GS_GAMEBUY
+            || UtilsShare.GetUtils().utilsState == GameState.GS_RESURRECTION
             || UtilsShare.GetUtils().is_gameBuy_id)
         {
             if (skill_id == 0)
@@ -101,7 +101,7 @@ public class gameRunSkillButt : MonoBehaviour {
 
     public void setSkillCanRelease()
     {
-        if (!is_Skill_CanRelease && UtilsShare.GetUtils().utilsState == GameState.GS_PLAYING)
+        if (!is_Skill_Cooling && UtilsShare.GetUtils().utilsState == GameState.GS_PLAYING)
         {
             string playerPrefsKey;
             if (skill_id == 0)
@@ -125,12 +125,12 @@ public class gameRunSkillButt : MonoBehaviour {
                     Hero.GetIns().heroAccelerateComp.SetAccelerate();
                 }
                 skillNumberLabel.text = "" + skill_number;
-                is_Skill_CanRelease = true;
+                is_Skill_Cooling = true;
                 skill_foreground_sp.fillAmount = 1;
             } else
             {
                 UtilsShare.GetUtils().gameBuyID = skill_id;
-                GameState.GetIns().SwitchState(21);
+                GameState.GetIns().SwitchState(GameState.GS_GAMEBUY);
             }
         }
     }

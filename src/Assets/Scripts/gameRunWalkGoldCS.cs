@@ -151,14 +151,14 @@ public class gameRunWalkGoldCS : MonoBehaviour
 	public void setWalkNum()
 	{
         int walkN = (int)heroWalk_cout;
-        float ffa = heroWalk_cout / walkNumMax;
-        if (ffa >= 1)
+        float walkRate = heroWalk_cout / walkNumMax;
+        if (walkRate >= 1)
         {
             walkForegroundSp.value = 1;
         }
-        else if (ffa > 0.0001f)
+        else if (walkRate > 0.0001f)
         {
-            walkForegroundSp.value = ffa;
+            walkForegroundSp.value = walkRate;
         }
         walkNumLabel.text = "" + (walkN) + "米";
     }

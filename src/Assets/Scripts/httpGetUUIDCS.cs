@@ -453,16 +453,16 @@ public class httpGetUUIDCS : MonoBehaviour {
             for (int i = 0; i < str.Split(',').Length; i++)
             {
                 strTemp = str.Split(',')[i].ToString();
-                string[] temp_braridor_key = strTemp.Split(':');
-                string temp_key = temp_braridor_key[0];
+                string[] temp_gaoda_key = strTemp.Split(':');
+                string temp_key = temp_gaoda_key[0];
                 string temp_value = string.Empty;
-                for (int j = 1; j < temp_braridor_key.Length; j++)
+                for (int j = 1; j < temp_gaoda_key.Length; j++)
                 {
                     if (j > 1)
                     {
                         temp_value += ":";
                     }
-                    temp_value += temp_braridor_key[j];
+                    temp_value += temp_gaoda_key[j];
                 }
 
                 string[] temp_key_arr = temp_key.Split('"');
@@ -519,7 +519,6 @@ public class httpGetUUIDCS : MonoBehaviour {
     {
         string url = "http://terminal.example/v2/uuid";
 
-        string macC_label = string.Empty;
 
         List<httpNameValues> temp_http_url = new List<httpNameValues>();
         {

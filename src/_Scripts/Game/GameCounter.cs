@@ -14,7 +14,7 @@ public class GameCounter : MonoBehaviour
 	private int _itemAbsorbNum;
 	private float disIndex;
 	private float _distance;
-	private int _gurMapGridNum;
+	private int _curMapGridNum;
 	
 	public int KillBossNum
 	{
@@ -84,13 +84,13 @@ public class GameCounter : MonoBehaviour
 	
 	public int CurMapGridNum
 	{
-		get{ return _gurMapGridNum;} 
-		set{ _gurMapGridNum = value;}
+		get{ return _curMapGridNum;} 
+		set{ _curMapGridNum = value;}
 	}
 	
 	public int TotalDis
 	{
-		get{ return _gurMapGridNum * 10;} 
+		get{ return _curMapGridNum * 10;} 
 	}
 	
 	private static GameCounter ins;   

@@ -33,7 +33,7 @@ public class topAttributeTitleCS : MonoBehaviour
 	/// <param name="parent">Parent.</param>
 	public GameObject widgetAddChild(GameObject parent)
 	{
-		GameObject go = (GameObject) Instantiate(parent) as GameObject;
+		GameObject go = Instantiate(parent) as GameObject;
 		if (go != null && this != null)
 		{
 			Transform t = go.transform;
@@ -94,7 +94,7 @@ public class topAttributeTitleCS : MonoBehaviour
 		}
 	}
 	public void isShowPower(){
-		if(UtilsShare.GetUtils ().utilsState == 3){
+		if(UtilsShare.GetUtils ().utilsState == GameState.GS_ROLE_SELECT){
 			topPowerBackground.SetActive (false);
 			power_Time_label.gameObject.SetActive (false);
 			

@@ -22,9 +22,9 @@ public class EffComp:Comp {
 		if (!effDic.ContainsKey (effid)) {
 			return;
 		}
-		GameObject effPs = effDic [effid];
-		rootComp.DelEff (effPs);
-		DestroyImmediate (effPs);
+		GameObject effGo = effDic [effid];
+		rootComp.DelEff (effGo);
+		DestroyImmediate (effGo);
 		effDic.Remove(effid);
 	}
 	public void PlayEff(int effid){

@@ -8,7 +8,7 @@ public class MoveComp:Comp {
 	const int  WAIT = 2;
 	const int  OVER = 3;
 
-	int state = 1;
+	int state = RIGHT;
 	float curSpeedFlag = 0;//当前上移动或下移的速率，正值向上，负值向下
 
 	public static string EVENT_HERO_MOVE_TO_END="EVENT_HERO_MOVE_TO_END";

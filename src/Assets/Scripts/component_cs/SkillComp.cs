@@ -13,12 +13,12 @@ public class SkillComp:Comp
 	public void UseSkill(int skillID, GameObject attacker=null, GameObject target=null){
 		SkillInfo skill = SkillInfoManager.GetIns ().GetSkill (skillID);
 		switch (skill.type) {
-		case 0:
+		case SkillInfoManager.SKILL_TYPE_SELF:
 			BuffSkill (skill, attacker);
 			break;
-		case 1:
+		case SkillInfoManager.SKILL_TYPE_TARGET:
 			break;
-		case 2:
+		case SkillInfoManager.SKILL_TYPE_NOTARGET:
 			break;
 		}
 	}

@@ -44,7 +44,7 @@ public class EdgeManager:MonoEventDispather{
 		case "itemModle":
 			Item item = other.transform.parent.gameObject.GetComponent<Item>();
 
-			item.State=2;
+			item.State=Item.BE_GET;
 			ItemManager.GetIns().AddItem (item);
 			break;
 		}

@@ -19,6 +19,6 @@ public class httpSocketGD : baseGameSoket
 	protected override void OnPack(byte[] data)
 	{
 		string str_msg = System.Text.Encoding.UTF8.GetString(data);
-		Debug.Log ("联网数据 ：" + str_msg.ToString());
+		Debug.Log ("联网数据 ：" + str_msg);
 	}
 }

@@ -57,7 +57,7 @@ public class inputPopWidgetCS : MonoBehaviour {
 	public void OnReturnButt(){
 		if (UtilsShare.GetUtils().utilsState != GameState.GS_Loading_Buy_Menu) {
 			gameObject.SetActive (false);
-			GameState.GetIns ().SwitchState (2);
+			GameState.GetIns ().SwitchState (GameState.GS_GAME_MENU);
 		}
 	}
 	void Update(){
@@ -68,7 +68,7 @@ public class inputPopWidgetCS : MonoBehaviour {
 			case 0:
 				duihuanmaLabel.text = string.Empty;
 				inputObject.GetComponent<UIInput> ().value = string.Empty;
-				inputObject.GetComponent<UIInput> ().SetGaodaSelect ();
+				inputObject.GetComponent<UIInput> ().isSelected = true;
 				break;
 			case 1:
 				OnReturnButt ();

@@ -5,14 +5,14 @@ public class loadingWidgetCS : MonoBehaviour
 	public UISprite loadingForeground;
 	public UILabel loadingTitleLabel;
 	public void setLoadingForeground(int _t){
-		int t1 = _t;
-		if (t1 >= 100) {
-			t1 = 100;
-		} else if (t1 <= 0) {
-			t1 = 0;
+		int load_percent = _t;
+		if (load_percent >= 100) {
+			load_percent = 100;
+		} else if (load_percent <= 0) {
+			load_percent = 0;
 		}
-		loadingLabel.text = "进度读取 " + t1 + "%";
-		loadingForeground.fillAmount = t1 * 0.01f;
+		loadingLabel.text = "进度读取 " + load_percent + "%";
+		loadingForeground.fillAmount = load_percent * 0.01f;
 	}
 	public void randomTitleName(){
 		int title_length = UtilsShare.GetUtils ().loadingTitleString.Length;

@@ -21,8 +21,8 @@ public class mapuiWidgetCs : MonoBehaviour  {
     int stars_Number; // 当前星星总数  
     int circle_width = 56 ;// 每个园之间的距离  
 
-    private const int KEY_ENTER = 16;
-    private const int KEY_ESCAPE = 64;
+    private const int KEY_ENTER = InputManager.ENTER;
+    private const int KEY_ESCAPE = InputManager.RETURN;
 
     public mapuiWidgetCs()  
     {  
@@ -35,16 +35,16 @@ public class mapuiWidgetCs : MonoBehaviour  {
       
     public GameObject widgetAddChild(GameObject parent)  
     {  
-        GameObject config = (GameObject)GameObject.Instantiate(parent);  
-        if (null != config && null != this)  
+        GameObject go = (GameObject)GameObject.Instantiate(parent);  
+        if (null != go && null != this)  
         {  
-            Transform tr = config .transform;  
+            Transform tr = go .transform;  
             tr.parent = this.transform;  
             tr.localPosition = Vector3.zero;  
             tr.localRotation = Quaternion.identity;  
             tr.localScale = Vector3.one;  
         }  
-        return config;  
+        return go;  
     }  
       
   
@@ -83,8 +83,8 @@ public class mapuiWidgetCs : MonoBehaviour  {
             new_check_id = 1 ;  
   
             UtilsShare.GetUtils().setIntSave("new_check_id", new_check_id);  
-            string sss="map_stars_0";   
-            UtilsShare.GetUtils().setIntSave(sss, -1);
+            string show_string="map_stars_0";   
+            UtilsShare.GetUtils().setIntSave(show_string, -1);
         }  
   
         int temp_num = back_cout_max / 2; // 横排背景地图数  
@@ -169,9 +169,9 @@ public class mapuiWidgetCs : MonoBehaviour  {
               
             UtilsShare.GetUtils().setIntSave("new_check_id", new_check_id);  
 
-            string sss="map_stars_0";   
+            string show_string="map_stars_0";   
               
-            UtilsShare.GetUtils().setIntSave(sss, -1 );
+            UtilsShare.GetUtils().setIntSave(show_string, -1 );
         }else{  
             for (int cout = 0; cout < checkPoint_id; cout++)
             {  
@@ -339,10 +339,10 @@ public class mapuiWidgetCs : MonoBehaviour  {
                 else
                 {
                     is_butt_next = false;
-                    string ttt ="需要"+ limit_num+"体力";
+                    string pop_text ="需要"+ limit_num+"体力";
                     UtilsShare.GetUtils().is_Jump_state = true;
-                    UtilsShare.GetUtils().nextUtilsState = 5;
-                    UtilsShare.GetUtils().setPopTitle(ttt, 1);
+                    UtilsShare.GetUtils().nextUtilsState = GameState.GS_SHOP_MENU;
+                    UtilsShare.GetUtils().setPopTitle(pop_text, 1);
                 }
 
             }else
@@ -354,17 +354,17 @@ public class mapuiWidgetCs : MonoBehaviour  {
                     {
                         string limit_sub = UtilsShare.GetUtils().passCheckPowerString[input_checkPoint_id];
                         string[] ss = limit_sub.Split(',');
-                        string limit_num = "需要收集" + ss[1] + "个星星才可以开启";
-                        UtilsShare.GetUtils().setPopTitle(limit_num, 1);
+                        string limit_str = "需要收集" + ss[1] + "个星星才可以开启";
+                        UtilsShare.GetUtils().setPopTitle(limit_str, 1);
                     }else
                     {
-                        string limit_num = "需要通过第" + input_checkPoint_id + "关";
-                        UtilsShare.GetUtils().setPopTitle(limit_num, 1);
+                        string limit_str = "需要通过第" + input_checkPoint_id + "关";
+                        UtilsShare.GetUtils().setPopTitle(limit_str, 1);
                     }
                 }else
                 {
-                    string limit_num = "需要开启第"+input_checkPoint_id+"关";
-                    UtilsShare.GetUtils().setPopTitle(limit_num, 1);
+                    string limit_str = "需要开启第"+input_checkPoint_id+"关";
+                    UtilsShare.GetUtils().setPopTitle(limit_str, 1);
                 }
                 
             }
@@ -412,7 +412,7 @@ public class mapuiWidgetCs : MonoBehaviour  {
         UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio, false);
         gameObject.SetActive(false);
 
-        GameState.GetIns().SwitchState(3);
+        GameState.GetIns().SwitchState(GameState.GS_ROLE_SELECT);
     }
       
   
@@ -433,9 +433,9 @@ public class mapuiWidgetCs : MonoBehaviour  {
             GameObject mapScenesJList = backgroundList[back_cout - 1]; // 初始化退出的地图  
             mapScenesUI mapJSAPI = mapScenesJList.GetComponent<mapScenesUI>();  
             if(_add == 1)  
-                mapJSAPI.actionPotionRun(2);  
+                mapJSAPI.actionPotionRun(mapScenesUI.ACTION_MIDDLE_TO_LEFT);  
             else  
-                mapJSAPI.actionPotionRun(3);  
+                mapJSAPI.actionPotionRun(mapScenesUI.ACTION_MIDDLE_TO_RIGHT);  
   
             GameObject circleBackJList = circleBackgroudArray[back_cout - 1]; // 初始化退出的地图  
             circleBackgroundCS circleBackJSAPI = circleBackJList.GetComponent<circleBackgroundCS>();  
@@ -447,9 +447,9 @@ public class mapuiWidgetCs : MonoBehaviour  {
             mapJSAPI = mapScenesJList.GetComponent<mapScenesUI>();  
   
             if (_add == 1)  
-                mapJSAPI.actionPotionRun(1);  
+                mapJSAPI.actionPotionRun(mapScenesUI.ACTION_RIGHT_TO_MIDDLE);  
             else  
-                mapJSAPI.actionPotionRun(0);  
+                mapJSAPI.actionPotionRun(mapScenesUI.ACTION_LEFT_TO_MIDDLE);  
                   
             mapScenesJList.SetActive(true);  
               

@@ -11,14 +11,14 @@ public class musicWidgetCS : MonoBehaviour
 
     private int music_cout = 2;// 0:音乐 1：音效 2：完成按钮 3:无
 
-    private const int KEY_UP = 1;
-    private const int KEY_DOWN = 2;
-    private const int KEY_ENTER = 16;
-    private const int KEY_ESCAPE = 64;
+    private const int KEY_UP = InputManager.UP;
+    private const int KEY_DOWN = InputManager.DOWN;
+    private const int KEY_ENTER = InputManager.ENTER;
+    private const int KEY_ESCAPE = InputManager.RETURN;
 
     void Start()
     {
-        if (UtilsShare.GetUtils().game_device == 1)//PC
+        if (UtilsShare.GetUtils().game_device == UtilsShare.device_tv)//PC
         {
             music_cout = 0;
         }else{
@@ -121,7 +121,7 @@ public class musicWidgetCS : MonoBehaviour
     public void setOkButt()
     {
         this.gameObject.SetActive(false);
-        GameState.GetIns().SwitchState(2);
+        GameState.GetIns().SwitchState(GameState.GS_GAME_MENU);
 
     }
 

@@ -25,17 +25,17 @@ public class pauseWidgetCS : MonoBehaviour {
     public UILabel resurrectionNumLabel;
     private int butt_cout;
 
-    private const int KEY_LEFT = 4;
-    private const int KEY_RIGHT = 8;
-    private const int KEY_ENTER = 16;
+    private const int KEY_LEFT = InputManager.LEFT;
+    private const int KEY_RIGHT = InputManager.RIGHT;
+    private const int KEY_ENTER = InputManager.ENTER;
 
     void Awake()
     {
         if (titleCompleteArray.Count > 1)
         {
-            foreach (GameObject readyBattleRedSp in titleCompleteArray)
+            foreach (GameObject completeObj in titleCompleteArray)
             {
-                readyBattleRedSp.SetActive(false);
+                completeObj.SetActive(false);
             }
         }
         
@@ -114,17 +114,17 @@ public class pauseWidgetCS : MonoBehaviour {
                 } break;
         }
         // 目标任务
-        for (int cout = 0; cout < 3; cout++)
+        for (int cout = 0; cout < StarsWidgetCS.MAX_STARS; cout++)
         {
-            string[] nameN = UtilsShare.GetUtils().getTaskTable(
-                UtilsShare.GetUtils().pass_map_id * 3 + cout, "[5995fa]");
-            setStarsMissIonString(cout, nameN[0]);
-            rewardSpriteNameArray[cout].spriteName = nameN[1];
-            setStarsMissIonString(cout + 3, nameN[2]);
-            bool tempIs = UtilsShare.GetUtils().
-                isAccomplishTasks(UtilsShare.GetUtils().pass_map_id * 3 + cout);
-            setComplete(cout, tempIs);
-            setComplete(cout + 3, !tempIs);
+            string[] mission = UtilsShare.GetUtils().getTaskTable(
+                UtilsShare.GetUtils().pass_map_id * StarsWidgetCS.MAX_STARS + cout, "[5995fa]");
+            setStarsMissIonString(cout, mission[0]);
+            rewardSpriteNameArray[cout].spriteName = mission[1];
+            setStarsMissIonString(cout + StarsWidgetCS.MAX_STARS, mission[2]);
+            bool is_accomplish = UtilsShare.GetUtils().
+                isAccomplishTasks(UtilsShare.GetUtils().pass_map_id * StarsWidgetCS.MAX_STARS + cout);
+            setComplete(cout, is_accomplish);
+            setComplete(cout + StarsWidgetCS.MAX_STARS, !is_accomplish);
         }
     }
 
@@ -223,7 +223,7 @@ public class pauseWidgetCS : MonoBehaviour {
         }
         else
         {
-            GameState.GetIns().SwitchState(24);
+            GameState.GetIns().SwitchState(GameState.GS_GAMEOVER);
         }
     }
     public void continueButtClick()
@@ -232,7 +232,7 @@ public class pauseWidgetCS : MonoBehaviour {
         {
             UtilsShare.GetUtils().playAudio(UtilsShare.GetUtils().menuButtClickAudio, false);
             this.gameObject.SetActive(false);
-            GameState.GetIns().SwitchState(18);
+            GameState.GetIns().SwitchState(GameState.GS_COUNTDOWN);
         }else{
             resurrectionButtClick();
         }
@@ -250,7 +250,7 @@ public class pauseWidgetCS : MonoBehaviour {
             UtilsShare.GetUtils().setIntSave(str_data , add_number);
             Hero.GetIns().Date.heroInfo.Hp = 2;
             this.gameObject.SetActive(false);
-            GameState.GetIns().SwitchState(18);
+            GameState.GetIns().SwitchState(GameState.GS_COUNTDOWN);
 
             // 统计复活次数
             UtilsShare.GetUtils().game_hero_Resurrection_number ++;
@@ -263,7 +263,7 @@ public class pauseWidgetCS : MonoBehaviour {
                 UtilsShare.GetUtils().Resurrection_cout *= 2 ;
                 Hero.GetIns().Date.heroInfo.Hp = 2;
                 this.gameObject.SetActive(false);
-                GameState.GetIns().SwitchState(18);
+                GameState.GetIns().SwitchState(GameState.GS_COUNTDOWN);
 
                 // 统计复活次数
                 UtilsShare.GetUtils().game_hero_Resurrection_number++;

@@ -27,7 +27,7 @@ public class playMenuSprite : MonoBehaviour
 
     public void setPlayState()
     {
-        string temp = play_name + "1";
+        string temp;
         standNextFrom_cout = 0f;
         stand_id = 0;
 

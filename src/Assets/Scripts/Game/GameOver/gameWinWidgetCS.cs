@@ -37,15 +37,13 @@ public class gameWinWidgetCS : MonoBehaviour {
 		{
 			if(_id < winMissionArray.Count)
 			{
-				UILabel la = (UILabel)winMissionArray[_id];
-				la.text = _str;
+				winMissionArray[_id].text = _str;
 			}
 		}else
 		{
 			if(_id < overMissionArray.Count)
 			{
-				UILabel la = (UILabel)overMissionArray[_id];
-				la.text = _str;
+				overMissionArray[_id].text = _str;
 			}
 		}
 	}
@@ -87,11 +85,11 @@ public class gameWinWidgetCS : MonoBehaviour {
 			winOverWidget[0].SetActive(false);
 			winOverWidget[1].SetActive(true);
 			is_runAction = true;
-			for(int i=0;i<3;i++)
+			for(int i=0;i<StarsWidgetCS.MAX_STARS;i++)
 			{
-				bool is_accomplish = UtilsShare.GetUtils().isAccomplishTasks(UtilsShare.GetUtils().pass_map_id*3+i);
+				bool is_accomplish = UtilsShare.GetUtils().isAccomplishTasks(UtilsShare.GetUtils().pass_map_id*StarsWidgetCS.MAX_STARS+i);
 				overForeIconArray[i].SetActive(is_accomplish);
-				overForeIconArray[i+3].SetActive(!is_accomplish);
+				overForeIconArray[i+StarsWidgetCS.MAX_STARS].SetActive(!is_accomplish);
 			}
 			
 			setHttpMsg();
@@ -100,19 +98,19 @@ public class gameWinWidgetCS : MonoBehaviour {
 			showDownButt();
 		}
 		
-		for(int i=0;i<3;i++)
+		for(int i=0;i<StarsWidgetCS.MAX_STARS;i++)
 		{
 			if(is_win)
 			{
-				string[] _tr = UtilsShare.GetUtils().getTaskTable(UtilsShare.GetUtils().pass_map_id*3+i,"[5995fa]");
+				string[] _tr = UtilsShare.GetUtils().getTaskTable(UtilsShare.GetUtils().pass_map_id*StarsWidgetCS.MAX_STARS+i,"[5995fa]");
 				setStarsMissIonString(i,_tr[0]);
-				setStarsMissIonString(i+3,_tr[2]);
+				setStarsMissIonString(i+StarsWidgetCS.MAX_STARS,_tr[2]);
 				rewardSpriteNameArray[i].spriteName = _tr[1];
 			}else
 			{
-				string[] _tr = UtilsShare.GetUtils().getTaskTable(UtilsShare.GetUtils().pass_map_id*3+i,"[ffffff]");
+				string[] _tr = UtilsShare.GetUtils().getTaskTable(UtilsShare.GetUtils().pass_map_id*StarsWidgetCS.MAX_STARS+i,"[ffffff]");
 				setStarsMissIonString(i,_tr[0]);
-				setStarsMissIonString(i+3,_tr[2]);
+				setStarsMissIonString(i+StarsWidgetCS.MAX_STARS,_tr[2]);
 				overrewardSpriteNameArray[i].spriteName = _tr[1];
 			}
 			
@@ -221,7 +219,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 					if(_addVaule >= _goal)
 					{
 						_addVaule = _goal;
-						GameCounter.GetIns().CurCoinNum = (int)_goal;
+						GameCounter.GetIns().CurCoinNum = _goal;
 						OnNextPlus();
 					}
 					setGoldNum(_addVaule);
@@ -249,7 +247,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 					if((_addVaule+2) >= _goal)
 					{
 						_addVaule = _goal;
-						GameCounter.GetIns().StarNum = (int)_goal;
+						GameCounter.GetIns().StarNum = _goal;
 						OnNextPlus();
 					}
 					setIntegralNum(_addVaule);
@@ -280,10 +278,10 @@ public class gameWinWidgetCS : MonoBehaviour {
 		winMissionNum = 0;
 		for(int i=0;i<winStarsLabelArray.Count;i++)
 		{
-			bool is_accomplish = UtilsShare.GetUtils().isAccomplishTasks(UtilsShare.GetUtils().pass_map_id*3+i);
+			bool is_accomplish = UtilsShare.GetUtils().isAccomplishTasks(UtilsShare.GetUtils().pass_map_id*StarsWidgetCS.MAX_STARS+i);
 			if(is_accomplish)
 			{
-				UtilsShare.GetUtils().getAccomplishTasks(UtilsShare.GetUtils().pass_map_id*3+i);
+				UtilsShare.GetUtils().getAccomplishTasks(UtilsShare.GetUtils().pass_map_id*StarsWidgetCS.MAX_STARS+i);
 				winMissionNum += 1;
 			}
 			winStarsLabelArray[i].SetActive(!is_accomplish);
@@ -433,14 +431,14 @@ public class gameWinWidgetCS : MonoBehaviour {
 				case 0:
 					string _ccp = UtilsShare.GetUtils().passCheckPowerString[UtilsShare.GetUtils().pass_map_id];
 					string[] _ccpArr = _ccp.Split(',');
-					int _u1 = int.Parse(_ccpArr[2]);
-					if(UtilsShare.GetUtils().my_power_cout >= _u1)
+					int _needPower = int.Parse(_ccpArr[2]);
+					if(UtilsShare.GetUtils().my_power_cout >= _needPower)
 					{
 						if(UtilsShare.GetUtils().my_power_cout >= UtilsShare.GetUtils().my_power_max)
 						{
 							UtilsShare.GetUtils().setTimePower();
 						}
-						UtilsShare.GetUtils().my_power_cout -= _u1;
+						UtilsShare.GetUtils().my_power_cout -= _needPower;
 						UtilsShare.GetUtils().setIntSave("my_power_cout",UtilsShare.GetUtils().my_power_cout);
 						UtilsShare.GetUtils().is_power = true;
 						
@@ -451,7 +449,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 						UtilsShare.GetUtils().getHeroHP();
 					}else
 					{
-						string _str = "需要"+_u1+"体力";
+						string _str = "需要"+_needPower+"体力";
 						UtilsShare.GetUtils().is_Jump_state = true;
 						UtilsShare.GetUtils().setPopTitle(_str,1);
 					}
@@ -469,8 +467,8 @@ public class gameWinWidgetCS : MonoBehaviour {
 					{
 						string _ccpSingle = UtilsShare.GetUtils().passCheckPowerString[UtilsShare.GetUtils().pass_map_id+1];
 						string[] _ccpSingleArr = _ccpSingle.Split(',');
-						int _uuu1 = int.Parse(_ccpSingleArr[2]);
-						if(UtilsShare.GetUtils().my_power_cout >= _uuu1)
+						int _nextNeedPower = int.Parse(_ccpSingleArr[2]);
+						if(UtilsShare.GetUtils().my_power_cout >= _nextNeedPower)
 						{
 							int _pass_newId = UtilsShare.GetUtils().getIntSave("checkPoint_id");
 							int _write_OpenId = UtilsShare.GetUtils().getIntSave("new_check_id");
@@ -509,7 +507,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 								{
 									UtilsShare.GetUtils().setTimePower();
 								}
-								UtilsShare.GetUtils().my_power_cout -= _uuu1;
+								UtilsShare.GetUtils().my_power_cout -= _nextNeedPower;
 								UtilsShare.GetUtils().setIntSave("my_power_cout",UtilsShare.GetUtils().my_power_cout);
 								UtilsShare.GetUtils().is_power = true;
 								UtilsShare.GetUtils().setIntSave("back_cout",(UtilsShare.GetUtils().pass_map_id+1)/5+1);
@@ -529,7 +527,7 @@ public class gameWinWidgetCS : MonoBehaviour {
 							}
 						}else
 						{
-							string _str = "需要"+_uuu1+"体力";
+							string _str = "需要"+_nextNeedPower+"体力";
 							UtilsShare.GetUtils().is_Jump_state = true;
 							UtilsShare.GetUtils().setPopTitle(_str,1);
 						}

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class mapButtEvent : MonoBehaviour {
 	private int mapIDNum = 1;
-	private int totation_id = 1;
+	private int rotation_id = 1;
 	public UISprite mapButtSp;
 	public List<UISprite> mapStarsList;
 	public UISprite mapAlphaSp;
@@ -28,10 +28,10 @@ public class mapButtEvent : MonoBehaviour {
 	public void setMapID(int _id,string _map_name = "关")
 	{
 		mapIDNum = _id;
-		mapNumLabel.GetComponent<UILabel> ().text = "第" + mapIDNum + "关";
-		string mapNameString = UtilsShare.GetUtils().passCheckPowerString [mapIDNum - 1];
-		string[] mapNameChar = mapNameString.Split (',');
-		int needPower = int.Parse (mapNameChar [2]);
+		mapNumLabel.text = "第" + mapIDNum + "关";
+		string mapPowerString = UtilsShare.GetUtils().passCheckPowerString [mapIDNum - 1];
+		string[] mapPowerStrings = mapPowerString.Split (',');
+		int needPower = int.Parse (mapPowerStrings [2]);
 		powerLabelNumber.text = "" + needPower;
 	}
 
@@ -52,7 +52,7 @@ public class mapButtEvent : MonoBehaviour {
 		is_action_Lock = true;
 		is_Lock_Replace = true;
 		action_time_cout = 0.0f;
-		totation_id = 1;
+		rotation_id = 1;
 		unLockActionBackground.gameObject.SetActive (true);
 		unLockMidderCircle.gameObject.SetActive (true);
 		unLockActionBackground.transform.localRotation = Quaternion.Euler (0, 0, 0);
@@ -97,9 +97,9 @@ public class mapButtEvent : MonoBehaviour {
 				unLockMidderCircle.gameObject.SetActive (false);
 				string mapIDString = "map_stars_" + (mapIDNum - 1);
 				UtilsShare.GetUtils ().setIntSave (mapIDString, 0);
-			} else if (action_time_cout > totation_id * rotation_Subsection_time) {
-				totation_id++;
-				int id = (totation_id % 5) + 1;
+			} else if (action_time_cout > rotation_id * rotation_Subsection_time) {
+				rotation_id++;
+				int id = (rotation_id % 5) + 1;
 				unLockActionTop.spriteName = "UnLockGuang" + id;
 				unLockActionDown.spriteName = "UnLockGuang" + id;
 			} else if (action_time_cout > action_time_rotation) {

@@ -22,7 +22,7 @@ public class mapMissionCS : MonoBehaviour {
 	public void setClickButt(){
 		UtilsShare.GetUtils ().playAudio (UtilsShare.GetUtils().menuButtClickAudio, false);
 		mapMissionWiget.SetActive (false);
-		GameState.GetIns ().SwitchState (18);
+		GameState.GetIns ().SwitchState (GameState.GS_COUNTDOWN);
 	}
 	void Update(){
 		if (InputManager.GetIns ().KeyUp (InputManager.ENTER)) {

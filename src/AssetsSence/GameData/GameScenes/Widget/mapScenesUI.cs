@@ -42,7 +42,7 @@ public class mapScenesUI : MonoBehaviour {
 		move_vec = new Vector3 (move_x, MapMiddLock.transform.localPosition.y, 0);
 		MapMiddLock.transform.localScale = Vector3.one;
 		for (int i = 0; i < mapList.Count; i ++) {
-			mapList[i].gameObject.transform.localScale = Vector3.one;
+			mapList[i].transform.localScale = Vector3.one;
 		}
 	}
 
@@ -113,7 +113,7 @@ public class mapScenesUI : MonoBehaviour {
 					is_move = false;
 					MapMiddLock.transform.localScale = scale_vec;
 				}
-				mapList [input_id].gameObject.transform.localScale = MapMiddLock.transform.localScale;
+				mapList [input_id].transform.localScale = MapMiddLock.transform.localScale;
 			}
 		}
 		if (map_widget.GetComponent<TweenPosition> ().enabled)

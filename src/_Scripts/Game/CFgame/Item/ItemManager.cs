@@ -38,7 +38,7 @@ public class ItemManager : MonoBehaviour
 			if(index < 0 || index > itemList.Count - 1)
 				return;
 			
-			itemList[index].State = 1;
+			itemList[index].State = Item.SHOW;
 			
 			curItem = itemList[index];
 			itemList.RemoveAt(index);
@@ -61,7 +61,7 @@ public class ItemManager : MonoBehaviour
 	{
 		if(null != curItem)
 		{
-			curItem.State = 2;
+			curItem.State = Item.BE_GET;
 			AddItem(curItem);
 			curItem = null;
 		
