@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 1-8 and 12: the game starts and its menus work from the TV remote.
-public class MenuJobsTests : SceneTest
+/// The game starts and its menus work from the TV remote.
+public class MenuTests : SceneTest
 {
     static string[] Lines(string screen)
     {
@@ -11,7 +11,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job1_StartShowsTheMainMenuReadsTheTablesAndAsksTheAndroidSideForTheMac()
+    public void StartShowsTheMainMenuReadsTheTablesAndAsksTheAndroidSideForTheMac()
     {
         string screen = StartGame();
         Assert.Equal(new[] { "兑换码", "公告", "开始游戏", "menuButtLight", "无尽模式", "商城", "设置" }, Lines(screen).Skip(1).Take(7));
@@ -23,7 +23,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job2_MenuFocusMovesClosedFunctionsPopAndEscQuits()
+    public void MenuFocusMovesClosedFunctionsPopAndEscQuits()
     {
         StartGame();
         string screen = Play("left");
@@ -39,7 +39,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job3_SettingsToggleMusicAndSoundEffectsAndOkReturnsToTheMenu()
+    public void SettingsToggleMusicAndSoundEffectsAndOkReturnsToTheMenu()
     {
         StartGame();
         string screen = Play("right", "right", "right", "enter");
@@ -58,7 +58,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job4_ShopShowsItsRowsBuyingEndsUnpaidAndEscCancelsTheWaitingScreen()
+    public void ShopShowsItsRowsBuyingEndsUnpaidAndEscCancelsTheWaitingScreen()
     {
         PlayerPrefs.SetInt("CoinNum", 100);
         StartGame();
@@ -72,7 +72,7 @@ public class MenuJobsTests : SceneTest
         Assert.Equal(GameState.GS_SHOP_MENU, GameState.GetIns().GetCurState());
         Assert.Equal(100, GameCounter.GetIns().CoinNum);
 
-        screen = Play("send AndroidHelper addSessionId 20261210001");
+        Play("send AndroidHelper addSessionId 20261210001");
         Assert.Equal(GameState.GS_Loading_Buy_Menu, Utils.utilsState);
         screen = Play("esc");
         Assert.Equal(GameState.GS_SHOP_MENU, GameState.GetIns().GetCurState());
@@ -80,7 +80,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job5_RedeemCodeIsTypedAndSentAndAnEmptyCodeIsRefused()
+    public void RedeemCodeIsTypedAndSentAndAnEmptyCodeIsRefused()
     {
         StartGame();
         string screen = Play("left", "left", "enter");
@@ -95,7 +95,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job6_RoleSelectBrowsesHeroesOffersTheLockedOneAndLeadsToUpgradeMapAndMenu()
+    public void RoleSelectBrowsesHeroesOffersTheLockedOneAndLeadsToUpgradeMapAndMenu()
     {
         StartGame();
         string screen = Play("enter");
@@ -118,7 +118,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job7_AttributePageShowsTheHeroAndTheFiveAttributesFromTheTables()
+    public void AttributePageShowsTheHeroAndTheFiveAttributesFromTheTables()
     {
         PlayerPrefs.SetInt("attributeUpgradeID2", 3);
         PlayerPrefs.SetInt("heroAttribute_0_level", 2);
@@ -130,7 +130,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job7_EnterUpgradesTheHighlightedRowForItsGoldAndTooLittleGoldLeadsToTheShop()
+    public void EnterUpgradesTheHighlightedRowForItsGoldAndTooLittleGoldLeadsToTheShop()
     {
         PlayerPrefs.SetInt("CoinNum", 1000);
         StartGame();
@@ -148,7 +148,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job8_LevelMapLocksByStarsAndEnteringALevelSpendsPower()
+    public void LevelMapLocksByStarsAndEnteringALevelSpendsPower()
     {
         StartGame();
         string screen = Play("enter", "enter", "wait 2");
@@ -164,7 +164,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job8_StarsSavedForALevelUnlockTheNext()
+    public void StarsSavedForALevelUnlockTheNext()
     {
         PlayerPrefs.SetInt("checkPoint_id", 1);
         PlayerPrefs.SetInt("map_stars_0", 2);
@@ -179,7 +179,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job8_AllLevelsWonOpensTheMapWithNothingLocked()
+    public void AllLevelsWonOpensTheMapWithNothingLocked()
     {
         PlayerPrefs.SetInt("checkPoint_id", 5);
         PlayerPrefs.SetInt("new_check_id", 5);
@@ -192,7 +192,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job8_NotEnoughPowerAsksForItAndOpensTheShop()
+    public void NotEnoughPowerAsksForItAndOpensTheShop()
     {
         PlayerPrefs.SetInt("my_power_max", 30);
         PlayerPrefs.SetInt("power_time_m", 170);
@@ -206,7 +206,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job12_PowerRegeneratesWithGameTimeIsSavedAndCapped()
+    public void PowerRegeneratesWithGameTimeIsSavedAndCapped()
     {
         PlayerPrefs.SetInt("my_power_max", 30);
         PlayerPrefs.SetInt("my_power_cout", 28);
@@ -221,7 +221,7 @@ public class MenuJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job12_AStartCountsTheSavedCountdownDownByTheTimeAway()
+    public void AStartCountsTheSavedCountdownDownByTheTimeAway()
     {
         PlayerPrefs.SetInt("my_power_max", 30);
         PlayerPrefs.SetInt("my_power_cout", 28);

@@ -9,12 +9,12 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 1, 2 and 5 (their network part) and 13-18: the game talks to the servers' stand-in on loopback.
-public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
+/// The game talks to the servers' stand-in on loopback.
+public class NetworkTests : SceneTest, IClassFixture<ServerFixture>
 {
     readonly ServerFixture server;
 
-    public NetworkJobsTests(ServerFixture server)
+    public NetworkTests(ServerFixture server)
     {
         this.server = server;
         server.Reset();
@@ -33,7 +33,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job1_StartFetchesTheUuidSavesItAndSendsStartTime()
+    public void StartFetchesTheUuidSavesItAndSendsStartTime()
     {
         StartOnline();
         JsonObject uuid = Assert.Single(server.Requests("uuid"));
@@ -46,21 +46,21 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job1_ASecondStartOnTheSavedInstallSendsStartTimeWithTheSavedUuid()
+    public void ASecondStartOnTheSavedInstallSendsStartTimeWithTheSavedUuid()
     {
         StartOnline();
         EngineLoop.Reset();
         SkillInfoManager.GetIns().CleanSkillDic();
         StartOnline();
-        string id = (string)Assert.Single(server.Requests("uuid"))["answer"];
+        string uuidAnswer = (string)Assert.Single(server.Requests("uuid"))["answer"];
         JsonObject[] starts = server.Requests("analytics");
         Assert.Equal(2, starts.Length);
         Assert.Equal("startTime", Arg(starts[1], "action"));
-        Assert.Contains(Arg(starts[1], "uuid"), id);
+        Assert.Contains(Arg(starts[1], "uuid"), uuidAnswer);
     }
 
     [Fact]
-    public void Job2_QuitPromptsRightButtonSendsQuitTimeAndQuits()
+    public void QuitPromptsRightButtonSendsQuitTimeAndQuits()
     {
         StartOnline();
         Play("esc", "right", "enter");
@@ -69,7 +69,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job5_ARedeemCodeIsGrantedOnceThenUsedAndAnUnknownCodeIsRefused()
+    public void ARedeemCodeIsGrantedOnceThenUsedAndAnUnknownCodeIsRefused()
     {
         StartOnline();
         string screen = Play("left", "left", "enter", "enter", "type SWIM888", "down", "right", "enter");
@@ -90,7 +90,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job13_AnUnpaidOrderIsPolledThenDroppedAndTheWaitingScreenCloses()
+    public void AnUnpaidOrderIsPolledThenDroppedAndTheWaitingScreenCloses()
     {
         StartOnline();
         string screen = Play("send AndroidHelper addSessionId 20261210001");
@@ -105,7 +105,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job13_APaidOrderGrantsItsGoods()
+    public void APaidOrderGrantsItsGoods()
     {
         StartOnline();
         server.Pay("20261210002", "1832", "5");
@@ -125,7 +125,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     [InlineData(typeof(AndroidTVPutaoHelper), "tvputao", "ccbddv002 5")]
     [InlineData(typeof(AndroidTVShafaHelper), "tvshafa", "1 5")]
     [InlineData(typeof(AndroidUnipayHelper), "tvunipay", "11795138302 500")]
-    public void Job14_AChannelPaymentGrantsItsGoodsAndSendsTheSignedCallback(Type helperType, string channel, string sdkIds)
+    public void AChannelPaymentGrantsItsGoodsAndSendsTheSignedCallback(Type helperType, string channel, string sdkIds)
     {
         StartOnline();
         object helper = helperType.GetMethod("GetIns").Invoke(null, null);
@@ -152,7 +152,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job14_TwoRequestsAtOnceEachAnswerTheirOwnCaller()
+    public void TwoRequestsAtOnceEachAnswerTheirOwnCaller()
     {
         StartOnline();
         string uuid = null, analytics = null;
@@ -164,7 +164,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job15_AnEventReachesAnalyticsWithItsSortedSignedQuery()
+    public void AnEventReachesAnalyticsWithItsSortedSignedQuery()
     {
         StartOnline();
         httpGetUUIDCS.GetHttpUUID().setUrlString("game", "testEvent", "");
@@ -185,7 +185,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job16_TheOrderNumberIsKeptAndAnUnpaidOrderEndsInPurchaseFailed()
+    public void TheOrderNumberIsKeptAndAnUnpaidOrderEndsInPurchaseFailed()
     {
         StartOnline();
         httpGetUUIDCS.GetHttpUUID().getBuyOrderID("g1", "ch1", "pm1", 5, "gold", "1832");
@@ -202,7 +202,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job17_ABundleFileIsReadAndItsMainAssetHandedToTheCallback()
+    public void ABundleFileIsReadAndItsMainAssetHandedToTheCallback()
     {
         StartGame();
         string file = Path.Combine(dataDir, "bundle.unity3d");
@@ -236,7 +236,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void Job18_TheSocketClientConnectsGetsAPacketAndReportsTheClosedConnection()
+    public void TheSocketClientConnectsGetsAPacketAndReportsTheClosedConnection()
     {
         TextWriter stderr = Console.Error;
         var log = new StringWriter();
@@ -272,7 +272,7 @@ public class NetworkJobsTests : SceneTest, IClassFixture<ServerFixture>
         }
     }
 
-    // ---- the rules these jobs rest on ----
+    // ---- the rules these rest on ----
 
     [Fact]
     public void RedeemedPowerIsAddedUpToTheMaximum()

@@ -2,8 +2,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 9-11: a level entered from the map, played with the remote, won or lost.
-public class PlayJobsTests : SceneTest
+/// A level entered from the map, played with the remote, won or lost.
+public class PlayTests : SceneTest
 {
     /// Menu -> role select -> map -> level 1: loading, mission panel, countdown, play.
     static string EnterLevel()
@@ -26,7 +26,7 @@ public class PlayJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job9_PlayALevelWithUpDownCountersBombPauseAndQuit()
+    public void PlayALevelWithUpDownCountersBombPauseAndQuit()
     {
         EnterLevel();
         string screen = Play("wait 3");
@@ -63,7 +63,7 @@ public class PlayJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job9_ASkillWithNoneLeftOffersItsPurchase()
+    public void ASkillWithNoneLeftOffersItsPurchase()
     {
         PlayerPrefs.SetInt("gaoda_save", 1);
         PlayerPrefs.SetInt("addPropNumber2", 0);
@@ -76,12 +76,12 @@ public class PlayJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job10_WinningSavesStarsAndCoinsAndNextLevelPlaysTheRandomMap()
+    public void WinningSavesStarsAndCoinsAndNextLevelPlaysTheRandomMap()
     {
         EnterLevel();
-        string screen = Play("wait 34");
+        Play("wait 34");
         Assert.Equal(GameState.GS_SUCCESS, GameState.GetIns().GetCurState());
-        screen = Play("wait 6");
+        string screen = Play("wait 6");
         Assert.Contains("gameWinStar", screen);
         int stars = PlayerPrefs.GetInt("map_stars_0");
         Assert.InRange(stars, 1, 3);
@@ -110,7 +110,7 @@ public class PlayJobsTests : SceneTest
     }
 
     [Fact]
-    public void Job11_LosingOffersRevivalByPropThenGoldAtADoublingPriceThenTheFailScreen()
+    public void LosingOffersRevivalByPropThenGoldAtADoublingPriceThenTheFailScreen()
     {
         PlayerPrefs.SetInt("gaoda_save", 1);
         PlayerPrefs.SetInt("addPropNumber1", 1);
@@ -178,7 +178,7 @@ public class PlayJobsTests : SceneTest
         for (int i = 0; i < 20 && item == null; i++)
         {
             Play("wait 0.5");
-            item = SpriteManager.GetIns().spriteList.Find(s => s is Item && ((Item)s).State == 1) as Item;
+            item = SpriteManager.GetIns().spriteList.Find(s => s is Item && ((Item)s).State == Item.SHOW) as Item;
         }
         Assert.NotNull(item);
         float x = item.transform.position.x;
