@@ -7,12 +7,7 @@ public class HttpNetwork : MonoBehaviour {
 	
 	public static string payResultUrl="http://sdk.api.paygate.example/game/comm/order/callback/0?";
 	
-	private string url;
-	private byte[] bytes;
 	private Hashtable headers=new Hashtable();
-	
-	private OnGetRespone  GetCallBack;
-	private OnPostRespone  PostCallBack;
 	
 	private static HttpNetwork ins;
 	
@@ -27,15 +22,10 @@ public class HttpNetwork : MonoBehaviour {
 	public static HttpNetwork GetIns(){ return ins;}
 	
 	public void HttpGet(string url,OnGetRespone funcRespone){
-		this.url=url;
-		this.GetCallBack=funcRespone;
 		StartCoroutine(Get(url,funcRespone));
 	}
 	
 	public void HttpPost(string url,byte[] bytes,Hashtable head,OnPostRespone funcRespone){
-		this.url=url;
-		this.bytes=bytes;
-		this.PostCallBack=funcRespone;
 		StartCoroutine(Post(url,bytes,head??headers,funcRespone));
 	}
 		
